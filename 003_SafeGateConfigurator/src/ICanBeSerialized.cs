@@ -1,11 +1,9 @@
 using System.Windows.Controls;
 using System.Windows;
 using System.Xml.Linq;
-using RecentFileListLib;
 using System.Xml;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using SafeGateConfigurator.FTDIDevice;
 using SafeGateConfigurator.AboutBox;
 
 

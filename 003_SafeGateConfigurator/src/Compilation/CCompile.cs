@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SafeGateConfigurator.ViewModel;
-using UsbCom.Common.common;
+using static UsbCom.Common.common;
 using SafeGateConfigurator.Validation;
 using System.Text;
 using SafeGateConfigurator.BaseEditors;
@@ -42,16 +42,16 @@ namespace SafeGateConfigurator.Compilation
             switch (m_CC.SelectedBlindTime)
             {
                 case 0:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BLIND_TIME_200MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BT_250MSEC;
                     break;
                 case 1:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BLIND_TIME_300MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BT_500MSEC;
                     break;
                 case 2:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BLIND_TIME_400MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BT_750MSEC;
                     break;
                 case 3:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BLIND_TIME_500MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.blind_time = BLIND_TIME.BT_1SEC;
                     break;
                 default:
                     result = false;
@@ -62,16 +62,16 @@ namespace SafeGateConfigurator.Compilation
             switch (m_CC.SelectedTempoSensori)
             {
                 case 0:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_100MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_2SEC;
                     break;
                 case 1:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_200MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_3SEC;
                     break;
                 case 2:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_300MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_4SEC;
                     break;
                 case 3:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_400MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_sensori = TEMPO_SENSORI.TS_5SEC;
                     break;
                 default:
                     result = false;
@@ -102,28 +102,28 @@ namespace SafeGateConfigurator.Compilation
             switch (m_CC.SelectedTempoFineMuting)
             {
                 case 0:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_0MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_2_5SEC;
                     break;
                 case 1:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_125MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_3_0SEC;
                     break;
                 case 2:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_250MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_3_5SEC;
                     break;
                 case 3:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_375MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_4_0SEC;
                     break;
                 case 4:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_500MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_4_5SEC;
                     break;
                 case 5:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_625MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_5_0SEC;
                     break;
                 case 6:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_750MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_5_5SEC;
                     break;
                 case 7:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TF_875MS;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.tempo_fine_muting = TEMPO_FINE_MUTING.TFM_6_0SEC;
                     break;
                 default:
                     result = false;
@@ -133,23 +133,23 @@ namespace SafeGateConfigurator.Compilation
 
             if (m_CC.SelectedChiusuraMuting == 0)
             {
-                safegate_data.conf_utente.programmazione_muting.configurazione_muting.chiusura_muting = CHIUSURA_MUTING.CM_CUMULATIVA;
+                safegate_data.conf_utente.programmazione_muting.configurazione_muting.chiusura_muting = CHIUSURA_MUTING.CHIUSURA_BARRIERA;
             }
             else
             {
-                safegate_data.conf_utente.programmazione_muting.configurazione_muting.chiusura_muting = CHIUSURA_MUTING.CM_VIRTUALE;
+                safegate_data.conf_utente.programmazione_muting.configurazione_muting.chiusura_muting = CHIUSURA_MUTING.CHIUSURA_SENSORE;
             }
 
             switch (m_CC.SelectedDirezione)
             {
                 case 0:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.direzione = DIREZIONE.DR_BILATERALE;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.direzione = DIREZIONE.UP;
                     break;
                 case 1:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.direzione = DIREZIONE.DR_RIPRISTINO_PIU_PRESENTE;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.direzione = DIREZIONE.DOWN;
                     break;
                 case 2:
-                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.direzione = DIREZIONE.DR_UNIDIREZIONALE_DX;
+                    safegate_data.conf_utente.programmazione_muting.configurazione_muting.direzione = DIREZIONE.BIDIR;
                     break;
                 default:
                     result = false;
@@ -242,11 +242,11 @@ namespace SafeGateConfigurator.Compilation
 
             if (m_CC.SelectedPulsedMuting == 0)
             {
-                safegate_data.conf_utente.configurazione_override.override_type = OVERRIDE_TYPE.OT_CONTINUOUS;
+                safegate_data.conf_utente.configurazione_override.override_type = OVERRIDE_TYPE.OVERRIDE_MAINTAINED;
             }
             else if (m_CC.SelectedPulsedMuting == 1)
             {
-                safegate_data.conf_utente.configurazione_override.override_type = OVERRIDE_TYPE.OT_PULSED;
+                safegate_data.conf_utente.configurazione_override.override_type = OVERRIDE_TYPE.OVERRIDE_PULSED;
             }
             else
             {
@@ -257,22 +257,22 @@ namespace SafeGateConfigurator.Compilation
             switch (m_CC.SelectedTempoOverride)
             {
                 case 0:
-                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.OV_15SEC;
+                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.DURATA_5MIN;
                     break;
                 case 1:
-                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.OV_30SEC;
+                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.DURATA_10MIN;
                     break;
                 case 2:
-                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.OV_1MIN;
+                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.DURATA_15MIN;
                     break;
                 case 3:
-                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.OV_2MIN;
+                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.DURATA_20MIN;
                     break;
                 case 4:
-                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.OV_4MIN;
+                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.DURATA_25MIN;
                     break;
                 case 5:
-                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.OV_8MIN;
+                    safegate_data.conf_utente.configurazione_override.override_timeout = DURATA_OVERRIDE.DURATA_30MIN;
                     break;
                 default:
                     result = false;
@@ -391,16 +391,16 @@ namespace SafeGateConfigurator.Compilation
                 // Only index 1 selects normally open. Any other index gives normally closed.
                 if (m_CC.SelectedTipoEnable == 1)
                 {
-                    safegate_data.conf_utente.programmazione_muting.muting_enable = MUTING_ENABLE.ME_NORMALMENTE_APERTO;
+                    safegate_data.conf_utente.programmazione_muting.muting_enable = MUTING_ENABLE.ENABLE_ONLY;
                 }
                 else
                 {
-                    safegate_data.conf_utente.programmazione_muting.muting_enable = MUTING_ENABLE.ME_NORMALMENTE_CHIUSO;
+                    safegate_data.conf_utente.programmazione_muting.muting_enable = MUTING_ENABLE.ENABLE_DISABLE;
                 }
             }
             else
             {
-                safegate_data.conf_utente.programmazione_muting.muting_enable = MUTING_ENABLE.ME_NON_UTILIZZATO;
+                safegate_data.conf_utente.programmazione_muting.muting_enable = MUTING_ENABLE.NOT_ACTIVE;
             }
 
             if (m_CC.IsGapSensEnabled == false)
@@ -415,11 +415,11 @@ namespace SafeGateConfigurator.Compilation
             // Only index 0 selects 20 ms. Any other index gives 50 ms.
             if (m_CC.SelectedTempoGapSensori == 0)
             {
-                safegate_data.conf_utente.programmazione_muting.tempo_gap_sensori = TEMPO_GAP_SENSORI.TGS_20MS;
+                safegate_data.conf_utente.programmazione_muting.tempo_gap_sensori = TEMPO_GAP_SENSORI.BUCO_500;
             }
             else
             {
-                safegate_data.conf_utente.programmazione_muting.tempo_gap_sensori = TEMPO_GAP_SENSORI.TGS_50MS;
+                safegate_data.conf_utente.programmazione_muting.tempo_gap_sensori = TEMPO_GAP_SENSORI.BUCO_1000;
             }
 
             // The device flag is inverted relative to the view model: 1 means manual and 0 means
@@ -455,47 +455,47 @@ namespace SafeGateConfigurator.Compilation
                     }
                     else
                     {
-                        safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_30MS;
+                        safegate_data.conf_utente.k_reading_time = (K_READING_TIME)0;
                     }
                     break;
                 case 1:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_50MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T100_MS;
                     break;
                 case 2:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_100MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T200_MS;
                     break;
                 case 3:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_130MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T300_MS;
                     break;
                 case 4:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_200MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T400_MS;
                     break;
                 case 5:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_300MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T500_MS;
                     break;
                 case 6:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_400MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T600_MS;
                     break;
                 case 7:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_600MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T700_MS;
                     break;
                 case 8:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_800MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T800_MS;
                     break;
                 case 9:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_1000MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T900_MS;
                     break;
                 case 10:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_1600MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T1000_MS;
                     break;
                 case 11:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_2000MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T1100_MS;
                     break;
                 case 12:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_2600MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T1200_MS;
                     break;
                 case 13:
-                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.K_READING_TIME_3000MS;
+                    safegate_data.conf_utente.k_reading_time = K_READING_TIME.T1300_MS;
                     break;
                 default:
                     result = false;

@@ -4,7 +4,6 @@ using System.Windows.Media.Animation;
 
 using SafeGateConfigurator.ViewModel;
 
-using UsbLib;
 
 using Configurator.Properties;
 

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Net.Mail;
 using System.Windows.Forms;
 
-using UsbLib;
 
 using Configurator.Properties;
 
@@ -16,7 +15,6 @@ using SafeGateConfigurator.Input;
 
 using Microsoft.Win32;
 
-using RecentFileListLib;
 
 
 namespace SafeGateConfigurator.Presentation

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.IO;
 using System.Windows.Controls;
-using UsbLib;
 
 using Configurator.Properties;
 using System;
@@ -9,7 +8,7 @@ using System;
 using SafeGateConfigurator.UsbCom.Common;
 
 using Configurator;
-using SafeGateConfigurator.UsbCom.Common.common_local;
+using static SafeGateConfigurator.UsbCom.Common.common_local;
 
 namespace SafeGateConfigurator.Validation
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using UsbCom;
-using SafeGateConfigurator.Company;
 
 namespace SafeGateConfigurator.ViewModel
 {

@@ -8,34 +8,14 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Media;
-using SafeGateConfigurator.Actions;
 using SafeGateConfigurator.Compilation;
-using SafeGateConfigurator.Compilation.Error;
-using SafeGateConfigurator.Compilation.SubstitutionCompilation;
-using SafeGateConfigurator.Compilation.TamperCompilation;
-using SafeGateConfigurator.Concessionaria;
-using SafeGateConfigurator.Editors;
 
-using SafeGateConfigurator.Flow.Instructions;
-using SafeGateConfigurator.Flow.IO;
-using SafeGateConfigurator.Flow.Primitives;
-using SafeGateConfigurator.ModelPresentation;
-using SafeGateConfigurator.Monitoring;
-using SafeGateConfigurator.PathChecking;
-using SafeGateConfigurator.PathChecking.ErrorItems;
 using SafeGateConfigurator.RecentFileListLib;
-using SafeGateConfigurator.Solving;
-using SafeGateConfigurator.Tokens;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using SafeGateConfigurator.BaseEditors;
 using SafeGateConfigurator.Validation;
-using SafeGateConfigurator.SelectSafetyBarrier;
-using SafeGateConfigurator.SelectState;
-using SafeGateConfigurator.ParameterGraph;
 using SafeGateConfigurator.UsbCom;
-using SafeGateConfigurator.PDFUtility;
-using SafeGateConfigurator.Search;
 
 
 namespace SafeGateConfigurator.ViewModel

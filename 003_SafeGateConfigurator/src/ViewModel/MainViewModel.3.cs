@@ -7,16 +7,8 @@ using System.Diagnostics; //per Debug
 using SafeGateConfigurator.Input;
 
 // this project
-using SafeGateConfigurator.Model;
-using SafeGateConfigurator.View.Helpers;
-using RecentFileListLib;
-using EepromManager;
 using Path = System.IO.Path;
-using VarTempo = SafeGateConfigurator.Model.VarTempo;
-using Types = SafeGateConfigurator.Model.Types;
 using UsbCom = SafeGateConfigurator.UsbCom.UsbCom;
-using Utility = SafeGateConfigurator.Model.Utility;
-using SafeGateConfigurator.View.Util;
 using My;
 
 namespace SafeGateConfigurator.ViewModel

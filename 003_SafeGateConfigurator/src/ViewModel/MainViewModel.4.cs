@@ -1,6 +1,7 @@
 using My.Resources;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using SafeGateConfigurator.UsbCom.Common;
 using SafeGateConfigurator.Compilation;
@@ -16,6 +17,42 @@ namespace SafeGateConfigurator.ViewModel
     {
         bool OnCanExecuteReportCommand(object parameter)
         {
+            return true;
+        }
+
+        /// <summary>
+        /// Shows the project's information and each setting as its list shows it, then the CRC, or
+        /// the compile messages when the configuration does not compile.
+        /// </summary>
+        bool OnExecuteReportCommand(object parameter)
+        {
+            List<string> Errori = new List<string>();
+            byte[] Configurazione = new byte[32];
+            bool Compilato = cc.compile(ref Configurazione, ref Errori);
+
+            string Stampa = Labels.InfoAzienda + ": " + InfoAzienda.Azienda + "\r\n"
+                          + Labels.InfoUser + ": " + InfoAzienda.User + "\r\n"
+                          + Labels.InfoProgetto + ": " + InfoAzienda.NomeProgetto + "\r\n\r\n";
+
+            Stampa += Labels.tipomuting + ": " + TipoMuting.Where(t => t.MutingTypeIndex == SelectedTipoMuting).Select(t => t.TypeMuting).FirstOrDefault() + "\r\n";
+            Stampa += Labels.tipoenable + ": " + (IsWithEnabled ? TipoEnable.Where(t => t.EnableTypeIndex == SelectedTipoEnable).Select(t => t.TypeEnable).FirstOrDefault() : Labels.noactive) + "\r\n";
+            Stampa += Labels.TimeOut + ": " + new Converters.TimeoutConverter().Convert(TimeOut, typeof(string), null, System.Globalization.CultureInfo.CurrentCulture) + "\r\n";
+            Stampa += Labels.temposensori + ": " + SecTempoSensori.Where(t => t.SecSens == SelectedTempoSensori).Select(t => t.TempoSensori).FirstOrDefault() + "\r\n";
+            Stampa += Labels.tempofinemut + ": " + SecTempoFineMuting.Where(t => t.SecFinMut == SelectedTempoFineMuting).Select(t => t.TempoFineMuting).FirstOrDefault() + "\r\n";
+            Stampa += Labels.blindtime + ": " + SecBlindTime.Where(t => t.SecBlindT == SelectedBlindTime).Select(t => t.BlindTime).FirstOrDefault() + "\r\n";
+            Stampa += Labels.direzione + ": " + NumDirezione.Where(t => t.NumDir == SelectedDirezione).Select(t => t.Direzione).FirstOrDefault() + "\r\n";
+            Stampa += Labels.OverrideModo + ": " + (OverrideAbilitato ? NumPulsedMuting.Where(t => t.NumPulsedMut == SelectedPulsedMuting).Select(t => t.PulsedMuting).FirstOrDefault()
+                          + ", " + TempoOverride.Where(t => t.TimeOverrideIndex == SelectedTempoOverride).Select(t => t.TimeOverride).FirstOrDefault() : Labels.noactive) + "\r\n";
+            Stampa += Labels.SensoriOccupati + ": " + ConSensoriOccupati + "\r\n";
+            Stampa += Labels.TempoLetturaK + ": " + (IsK1K2Enabled ? K1K2TimeOut.Where(t => t.K1K2TimeOutIndex == SelectedK1K2TimeOut).Select(t => t.K1K2_TimeOut).FirstOrDefault() : Labels.noactive) + "\r\n";
+            Stampa += Labels.PartialMutingEnable + ": " + (IsPartialMutingEnabled ? Labels.NumeroRaggi + " " + PartialMutingRaysNum : Labels.noactive) + "\r\n\r\n";
+
+            if (Compilato)
+                Stampa += "CRC: " + ((UInt16)(Configurazione[30] + (Configurazione[31] << 8))).ToString("X4") + "H";
+            else
+                Stampa += Labels.attenzione + "\r\n" + string.Join(Environment.NewLine, Errori);
+
+            System.Windows.Forms.MessageBox.Show(ForegroundWindow.Instance, Stampa, Labels.ReportValidazione, System.Windows.Forms.MessageBoxButtons.OK);
             return true;
         }
         public bool OnExecuteValidateCommand(object parameter)
@@ -1173,7 +1210,7 @@ namespace SafeGateConfigurator.ViewModel
         {
             // Sending needs the hardware, an open connection, the administrator level, and a
             // device that is not wired-configured. All four must hold.
-            if (_Communication.IsHardwareAvailable == true && _Communication.IsConnected == true && (_Communication.LivelloConnessione == SafeGateConfigurator.UsbCom.Common.common_local.LivelliComunicazione.Amministratore) && barriera_configurata_fili == false)
+            if (_Communication.IsHardwareAvailable == true && _Communication.IsConnected == true && (_Communication.LivelloConnessione == SafeGateConfigurator.UsbCom.Common.common_local.LivelliComunicazione.Livello2) && barriera_configurata_fili == false)
                 return true;
             else
                 return false;

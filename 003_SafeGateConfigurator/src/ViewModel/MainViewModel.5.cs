@@ -6,17 +6,14 @@ using System.Linq;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Input;
-using SafeGateConfigurator.Model;
 using SafeGateConfigurator.RecentFileListLib;
 using System.Threading;
 using SafeGateConfigurator.UsbCom;
 using SafeGateConfigurator.Compilation;
 using System.Windows.Controls;
-using SafeGateConfigurator.States;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Linq;
-using SafeGateConfigurator.States.Configurazione;
 using SafeGateConfigurator.UsbCom.Common;
 
 namespace SafeGateConfigurator.ViewModel
@@ -316,7 +313,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
             {
                 // Restoring the user configuration requires hardware present, a connection open
                 // and the link at the Activated level.
-                if (_Communication.LivelloConnessione == common_local.LivelliComunicazione.Activated)
+                if (_Communication.LivelloConnessione == common_local.LivelliComunicazione.Livello3)
                 {
                     return true;
                 }
@@ -387,7 +384,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
 
         // richiesta bidirezione non è abilitata la prima doplice handshake faccio il monitor
 
-        if (_Communication.IsConnected && _Communication.LivelloConnessione != common_local.LivelliComunicazione.MonitorOnly)
+        if (_Communication.IsConnected && _Communication.LivelloConnessione != common_local.LivelliComunicazione.Monitor)
         {
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             // utilizzo la richiesta come metodo di disconnessione.

@@ -6,15 +6,11 @@ using System.Windows;
 using System.Reflection;
 using System.Xml.Linq;
 using System.Text;
-using SafeGateConfigurator.SafeGateCommon;
 using SafeGateConfigurator.BaseEditors;
 using Microsoft.Win32;
-using SafeGateConfigurator.PortCommManager;
 using SafeGateConfigurator.UsbCom;
 using SafeGateConfigurator.UsbCom.Common;
-using SafeGateConfigurator.SafeGateControlli;
 using System.Windows.Forms;
-using SafeGateConfigurator.WinSystem;
 
 namespace SafeGateConfigurator.ViewModel
 {

@@ -13,14 +13,8 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using SafeGateConfigurator;
-using SafeGateConfigurator.DataLayer;
 using SafeGateConfigurator.ViewModel;
-using SafeGateConfigurator.Resources;
 using SafeGateConfigurator.BaseEditors;
-using SafeGateConfig;
-using SafeGateConfigurator.ToolsUi;
-using SafeGateConfigurator.Messages;
-using SafeGate;
 using SafeGateConfigurator.Compilation;
 
 using UsbCom;

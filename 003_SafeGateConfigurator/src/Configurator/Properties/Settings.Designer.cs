@@ -36,5 +36,17 @@ namespace Configurator.Properties {
                 this["Azienda"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string PortaSeriale {
+            get {
+                return ((string)(this["PortaSeriale"]));
+            }
+            set {
+                this["PortaSeriale"] = value;
+            }
+        }
     }
 }
