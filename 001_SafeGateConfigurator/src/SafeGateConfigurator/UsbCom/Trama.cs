@@ -31,28 +31,26 @@ namespace SafeGateConfigurator.UsbCom
         }
 
         /// <summary>
-        /// Takes the first whole frame sent to one of the destinations off the front of the input.
-        /// Bytes that start no such frame (a wrong checksum, a length out of range, another
-        /// destination) are dropped one at a time; null while the next frame is incomplete.
+        /// Takes the first whole frame sent to one of the destinations out of the input, dropping
+        /// the bytes before it (a damaged or partly received frame); null while there is none.
         /// </summary>
         public static byte[] Estrai(List<byte> ingresso, params int[] destinazioni)
         {
-            while (ingresso.Count >= 3)
+            for (int inizio = 0; inizio + 3 <= ingresso.Count; inizio++)
             {
-                int n = ingresso[2];
-                if (n >= 1 && n + 4 <= constant_pc.MAX_MESSAGE_LEN_PC)
+                int n = ingresso[inizio + 2];
+                if (n < 1 || n + 4 > constant_pc.MAX_MESSAGE_LEN_PC || inizio + n + 4 > ingresso.Count)
+                    continue;
+                byte[] trama = ingresso.GetRange(inizio, n + 4).ToArray();
+                if (trama[n + 3] == Checksum(trama, n + 3) && Array.IndexOf(destinazioni, (int)trama[0]) >= 0)
                 {
-                    if (ingresso.Count < n + 4)
-                        return null;
-                    byte[] trama = ingresso.GetRange(0, n + 4).ToArray();
-                    if (trama[n + 3] == Checksum(trama, n + 3) && Array.IndexOf(destinazioni, (int)trama[0]) >= 0)
-                    {
-                        ingresso.RemoveRange(0, n + 4);
-                        return trama;
-                    }
+                    ingresso.RemoveRange(0, inizio + n + 4);
+                    return trama;
                 }
-                ingresso.RemoveAt(0);
             }
+            // A frame cannot start where even the longest one would already have been complete.
+            if (ingresso.Count >= constant_pc.MAX_MESSAGE_LEN_PC)
+                ingresso.RemoveRange(0, ingresso.Count - constant_pc.MAX_MESSAGE_LEN_PC + 1);
             return null;
         }
     }
