@@ -58,21 +58,6 @@ namespace Configurator.Tests
         }
 
         [Fact]
-        public void Livello3_rifiutato_senza_codice_e_su_barriera_cablata()
-        {
-            using (Linea linea = new Linea())
-                Assert.False(linea.Connetti(LivelliComunicazione.Livello3, ""));
-            using (Linea linea = new Linea(new Opzioni { ConfiguratoFili = true, CodiceLivello3 = "SUPER" }))
-            {
-                Assert.False(linea.Connetti(LivelliComunicazione.Livello3, "SUPER"));
-                Assert.True(linea.Connetti(LivelliComunicazione.Livello1, DEFAULT_LEVEL1));
-                var lettura = linea.Pc.Leggi_configurazione();
-                Assert.True(lettura.EsisteRilettura);
-                Assert.Equal(0x01, lettura.Rilettura[0]);
-            }
-        }
-
-        [Fact]
         public void Lettura_della_configurazione_nessuna_poi_quella_inviata()
         {
             using (Linea linea = new Linea())

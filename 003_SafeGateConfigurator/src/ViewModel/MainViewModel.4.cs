@@ -270,7 +270,7 @@ namespace SafeGateConfigurator.ViewModel
                         case 83:
                             ModelloBarriera += " 1653";
                             if (IsCustomModel)
-                                ModelloBarriera = "XUSL4MA30H031N";
+                                ModelloBarriera = "XUSL4MA30H166N";
                             break;
 
                         case 91:

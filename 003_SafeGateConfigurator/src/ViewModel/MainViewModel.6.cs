@@ -313,7 +313,7 @@ namespace SafeGateConfigurator.ViewModel
                 if (nomeProgetto != null)
                     InfoAzienda.NomeProgetto = nomeProgetto.Value;
                 else
-                    InfoAzienda.NomeProgetto = My.Resources.Labels.InfoUser;
+                    InfoAzienda.NomeProgetto = My.Resources.Labels.InfoProgetto;
 
                 // Clearing the flag here re-enables interactive side effects for later edits.
                 CaricamentoDaFile = false;
