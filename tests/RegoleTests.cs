@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text;
 using SafeGateConfigurator.Compilation;
@@ -14,8 +15,11 @@ namespace Configurator.Tests
     /// </summary>
     public class RegoleTests
     {
-        [Fact]
-        public void Risposta_tardiva_scartata_per_numero_di_sequenza()
+        /// <summary>
+        /// The curtain holds a configuration; a stray "no configuration" frame reaches the PC just
+        /// before the reply to the read: the read must still return the configuration.
+        /// </summary>
+        private static void LetturaConTramaEstranea(Func<byte, byte[]> estranea)
         {
             using (Linea linea = new Linea())
             {
@@ -23,29 +27,28 @@ namespace Configurator.Tests
                 byte[] immagine = CollegamentoTests.Immagine(3);
                 Assert.True(linea.Pc.Upload(ref immagine));
 
-                // A "no configuration" reply to the previous request reaches the PC first.
-                byte[] tardiva = Trama.Componi(SAFEGATE_PC, (byte)(linea.Pc._sequenza - 1), NO_SCHEMATIC, new byte[0]);
-                linea.Dispositivo.Write(tardiva, 0, tardiva.Length);
+                byte[] trama = estranea(linea.Pc._sequenza);
+                linea.Dispositivo.Write(trama, 0, trama.Length);
 
                 Assert.True(linea.Pc.Leggi_configurazione().EsisteRilettura);
             }
         }
 
         [Fact]
+        public void Risposta_tardiva_scartata_per_numero_di_sequenza()
+        {
+            LetturaConTramaEstranea(prossima => Trama.Componi(SAFEGATE_PC, (byte)(prossima - 1), NO_SCHEMATIC, new byte[0]));
+        }
+
+        [Fact]
         public void Trama_con_checksum_errato_ignorata()
         {
-            using (Linea linea = new Linea())
+            LetturaConTramaEstranea(prossima =>
             {
-                Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
-                byte[] immagine = CollegamentoTests.Immagine(3);
-                Assert.True(linea.Pc.Upload(ref immagine));
-
-                byte[] rotta = Trama.Componi(SAFEGATE_PC, linea.Pc._sequenza, NO_SCHEMATIC, new byte[0]);
+                byte[] rotta = Trama.Componi(SAFEGATE_PC, prossima, NO_SCHEMATIC, new byte[0]);
                 rotta[rotta.Length - 1] ^= 0x5A;
-                linea.Dispositivo.Write(rotta, 0, rotta.Length);
-
-                Assert.True(linea.Pc.Leggi_configurazione().EsisteRilettura);
-            }
+                return rotta;
+            });
         }
 
         [Fact]
