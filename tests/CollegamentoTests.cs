@@ -71,13 +71,11 @@ namespace Configurator.Tests
                 Assert.True(linea.Pc.Upload(ref immagine));
                 lettura = linea.Pc.Leggi_configurazione();
                 Assert.True(lettura.EsisteRilettura);
-                Assert.Equal(UsbCom_DIM_RILETTURA, lettura.Rilettura.Length);
+                Assert.Equal(SafeGateConfigurator.UsbCom.UsbCom.DIM_RILETTURA, lettura.Rilettura.Length);
                 Assert.Equal(0x02, lettura.Rilettura[0]);
                 Assert.Equal(immagine, lettura.Rilettura.Skip(1).Take(DIM_CONFIGURAZIONE_UTENTE));
             }
         }
-
-        private const int UsbCom_DIM_RILETTURA = SafeGateConfigurator.UsbCom.UsbCom.DIM_RILETTURA;
 
         [Fact]
         public void Invio_rifiutato_al_livello1_accettato_al_livello2_rifiutato_con_CRC_errato()
