@@ -388,7 +388,7 @@ namespace SafeGateConfigurator.Compilation
 
             if (m_CC.IsWithEnabled == true)
             {
-                // Only index 1 selects normally open. Any other index gives normally closed.
+                // Only index 1 selects enable only. Any other index gives enable and disable.
                 if (m_CC.SelectedTipoEnable == 1)
                 {
                     safegate_data.conf_utente.programmazione_muting.muting_enable = MUTING_ENABLE.ENABLE_ONLY;
@@ -412,7 +412,7 @@ namespace SafeGateConfigurator.Compilation
                 safegate_data.conf_utente.programmazione_muting.gap_sensori = 1; //enable
             }
 
-            // Only index 0 selects 20 ms. Any other index gives 50 ms.
+            // Only index 0 selects 500 ms. Any other index gives 1000 ms.
             if (m_CC.SelectedTempoGapSensori == 0)
             {
                 safegate_data.conf_utente.programmazione_muting.tempo_gap_sensori = TEMPO_GAP_SENSORI.BUCO_500;

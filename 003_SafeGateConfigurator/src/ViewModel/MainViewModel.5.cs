@@ -312,7 +312,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
             if (_Communication.IsConnected)
             {
                 // Restoring the user configuration requires hardware present, a connection open
-                // and the link at the Activated level.
+                // and the link at level 3.
                 if (_Communication.LivelloConnessione == common_local.LivelliComunicazione.Livello3)
                 {
                     return true;
