@@ -219,7 +219,7 @@ namespace Simulatore
                         return rifiuto;
                     if (dati.Length != DIM_CONFIGURAZIONE_UTENTE)
                         return COMANDO_NON_VALIDO;
-                    if (_opzioni.ConfiguratoFili || CArrayOrderer.Crc16(dati, DIM_CONFIGURAZIONE_UTENTE - 2) != (dati[30] | (dati[31] << 8)))
+                    if (_opzioni.ConfiguratoFili || CArrayOrderer.Crc16(dati, CArrayOrderer.LUNGHEZZA_IMPOSTAZIONI) != (dati[30] | (dati[31] << 8)))
                         return NUOVA_CONF_NO_ACK;
                     _immagine = dati;
                     // Date and CRC, the last eight bytes of the image.

@@ -5,11 +5,13 @@ namespace SafeGateConfigurator.Compilation
 {
     /// <summary>
     /// Lays out the user configuration as the 32-byte image the curtain stores: one byte per field
-    /// in declared order, the configuration date, then the CRC-16 low and high.
+    /// in declared order, the configuration date, then the CRC-16 low and high. The CRC covers the
+    /// settings only, not the date, so the same settings give the same CRC on any day.
     /// </summary>
     public static class CArrayOrderer
     {
         private const int LUNGHEZZA_DATI = DIM_CONFIGURAZIONE_UTENTE - 2;
+        public const int LUNGHEZZA_IMPOSTAZIONI = 24;
 
         /// <summary>
         /// Builds the image and stores its CRC in crc_configurazione_utente as well.
@@ -38,7 +40,7 @@ namespace SafeGateConfigurator.Compilation
             campi.CopyTo(vettore, 0);
             Array.Copy(id.data_configurazione, 0, vettore, campi.Length, id.data_configurazione.Length);
 
-            UInt16 crc = Crc16(vettore, LUNGHEZZA_DATI);
+            UInt16 crc = Crc16(vettore, LUNGHEZZA_IMPOSTAZIONI);
             id.crc_configurazione_utente = crc;
             vettore[LUNGHEZZA_DATI] = (byte)crc;
             vettore[LUNGHEZZA_DATI + 1] = (byte)(crc >> 8);

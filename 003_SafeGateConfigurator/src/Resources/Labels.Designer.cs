@@ -52,6 +52,11 @@ namespace My.Resources {
                 return ResourceManager.GetString("ChiusuraBarriera", resourceCulture);
             }
         }
+        public static string ChiusuraMuting {
+            get {
+                return ResourceManager.GetString("ChiusuraMuting", resourceCulture);
+            }
+        }
         public static string ColoreBlu {
             get {
                 return ResourceManager.GetString("ColoreBlu", resourceCulture);
@@ -75,6 +80,11 @@ namespace My.Resources {
         public static string ConnessioneRifiutata {
             get {
                 return ResourceManager.GetString("ConnessioneRifiutata", resourceCulture);
+            }
+        }
+        public static string ControlloMutingParziale {
+            get {
+                return ResourceManager.GetString("ControlloMutingParziale", resourceCulture);
             }
         }
         public static string DataCancellazione {
@@ -105,6 +115,11 @@ namespace My.Resources {
         public static string FileVecchio {
             get {
                 return ResourceManager.GetString("FileVecchio", resourceCulture);
+            }
+        }
+        public static string GapSensori {
+            get {
+                return ResourceManager.GetString("GapSensori", resourceCulture);
             }
         }
         public static string Indirizzo {
@@ -282,6 +297,11 @@ namespace My.Resources {
                 return ResourceManager.GetString("PosizioneS2ConnettoreRosso", resourceCulture);
             }
         }
+        public static string PosizioneSensore2 {
+            get {
+                return ResourceManager.GetString("PosizioneSensore2", resourceCulture);
+            }
+        }
         public static string ProgNO {
             get {
                 return ResourceManager.GetString("ProgNO", resourceCulture);
@@ -310,6 +330,11 @@ namespace My.Resources {
         public static string ReportValidazione {
             get {
                 return ResourceManager.GetString("ReportValidazione", resourceCulture);
+            }
+        }
+        public static string RiarmoAutomatico {
+            get {
+                return ResourceManager.GetString("RiarmoAutomatico", resourceCulture);
             }
         }
         public static string RisoluzioneMonitor {
@@ -372,6 +397,11 @@ namespace My.Resources {
                 return ResourceManager.GetString("TempoLetturaK", resourceCulture);
             }
         }
+        public static string TempoMinimoSensori {
+            get {
+                return ResourceManager.GetString("TempoMinimoSensori", resourceCulture);
+            }
+        }
         public static string TimeOut {
             get {
                 return ResourceManager.GetString("TimeOut", resourceCulture);
@@ -385,6 +415,11 @@ namespace My.Resources {
         public static string TipoMutingSeq {
             get {
                 return ResourceManager.GetString("TipoMutingSeq", resourceCulture);
+            }
+        }
+        public static string VerificaDistaccoLampadaEsterna {
+            get {
+                return ResourceManager.GetString("VerificaDistaccoLampadaEsterna", resourceCulture);
             }
         }
         public static string attenzione {

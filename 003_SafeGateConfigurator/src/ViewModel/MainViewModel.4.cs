@@ -38,14 +38,21 @@ namespace SafeGateConfigurator.ViewModel
             Stampa += Labels.tipoenable + ": " + (IsWithEnabled ? TipoEnable.Where(t => t.EnableTypeIndex == SelectedTipoEnable).Select(t => t.TypeEnable).FirstOrDefault() : Labels.noactive) + "\r\n";
             Stampa += Labels.TimeOut + ": " + new Converters.TimeoutConverter().Convert(TimeOut, typeof(string), null, System.Globalization.CultureInfo.CurrentCulture) + "\r\n";
             Stampa += Labels.temposensori + ": " + SecTempoSensori.Where(t => t.SecSens == SelectedTempoSensori).Select(t => t.TempoSensori).FirstOrDefault() + "\r\n";
+            Stampa += Labels.TempoMinimoSensori + ": " + AbilitaTempoMinimo + "\r\n";
             Stampa += Labels.tempofinemut + ": " + SecTempoFineMuting.Where(t => t.SecFinMut == SelectedTempoFineMuting).Select(t => t.TempoFineMuting).FirstOrDefault() + "\r\n";
             Stampa += Labels.blindtime + ": " + SecBlindTime.Where(t => t.SecBlindT == SelectedBlindTime).Select(t => t.BlindTime).FirstOrDefault() + "\r\n";
             Stampa += Labels.direzione + ": " + NumDirezione.Where(t => t.NumDir == SelectedDirezione).Select(t => t.Direzione).FirstOrDefault() + "\r\n";
+            Stampa += Labels.ChiusuraMuting + ": " + NumChiusuraMuting.Where(t => t.NumChiusMut == SelectedChiusuraMuting).Select(t => t.ChiusuraMuting).FirstOrDefault() + "\r\n";
+            Stampa += Labels.PosizioneSensore2 + ": " + PosizioneSensore2.Where(t => t.PosSensore2Index == SelectedPosizioneSensore2).Select(t => t.PosSensore2).FirstOrDefault() + "\r\n";
+            Stampa += Labels.GapSensori + ": " + (IsGapSensEnabled ? GapSensori.Where(t => t.TempoGapSensoriIndex == SelectedTempoGapSensori).Select(t => t.TempoGapSensori).FirstOrDefault() : Labels.noactive) + "\r\n";
             Stampa += Labels.OverrideModo + ": " + (OverrideAbilitato ? NumPulsedMuting.Where(t => t.NumPulsedMut == SelectedPulsedMuting).Select(t => t.PulsedMuting).FirstOrDefault()
                           + ", " + TempoOverride.Where(t => t.TimeOverrideIndex == SelectedTempoOverride).Select(t => t.TimeOverride).FirstOrDefault() : Labels.noactive) + "\r\n";
             Stampa += Labels.SensoriOccupati + ": " + ConSensoriOccupati + "\r\n";
             Stampa += Labels.TempoLetturaK + ": " + (IsK1K2Enabled ? K1K2TimeOut.Where(t => t.K1K2TimeOutIndex == SelectedK1K2TimeOut).Select(t => t.K1K2_TimeOut).FirstOrDefault() : Labels.noactive) + "\r\n";
-            Stampa += Labels.PartialMutingEnable + ": " + (IsPartialMutingEnabled ? Labels.NumeroRaggi + " " + PartialMutingRaysNum : Labels.noactive) + "\r\n\r\n";
+            Stampa += Labels.RiarmoAutomatico + ": " + IsMutingAuto + "\r\n";
+            Stampa += Labels.VerificaDistaccoLampadaEsterna + ": " + VerificaDistaccoLampadaEsterna + "\r\n";
+            Stampa += Labels.PartialMutingEnable + ": " + (IsPartialMutingEnabled ? Labels.NumeroRaggi + " " + PartialMutingRaysNum : Labels.noactive) + "\r\n";
+            Stampa += Labels.ControlloMutingParziale + ": " + (IsPartialMutingEnabled ? (IsParzialeConDisable ? "Disable" : "Enable") : Labels.noactive) + "\r\n\r\n";
 
             if (Compilato)
                 Stampa += "CRC: " + ((UInt16)(Configurazione[30] + (Configurazione[31] << 8))).ToString("X4") + "H";
