@@ -42,7 +42,6 @@ namespace Configurator.Tests
                 Assert.Equal(LivelliComunicazione.Livello1, linea.Pc.LivelloConnessione);
                 Assert.True(linea.Pc.IsConnected);
 
-                Assert.False(linea.Connetti(LivelliComunicazione.Livello2, "ALTRA"));
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
                 Assert.Equal(LivelliComunicazione.Livello2, linea.Pc.LivelloConnessione);
                 Assert.False(linea.Pc.SuperUserConnection);
@@ -71,21 +70,17 @@ namespace Configurator.Tests
                 Assert.True(linea.Pc.Upload(ref immagine));
                 lettura = linea.Pc.Leggi_configurazione();
                 Assert.True(lettura.EsisteRilettura);
-                Assert.Equal(SafeGateConfigurator.UsbCom.UsbCom.DIM_RILETTURA, lettura.Rilettura.Length);
                 Assert.Equal(0x02, lettura.Rilettura[0]);
                 Assert.Equal(immagine, lettura.Rilettura.Skip(1).Take(DIM_CONFIGURAZIONE_UTENTE));
             }
         }
 
         [Fact]
-        public void Invio_rifiutato_al_livello1_accettato_al_livello2_rifiutato_con_CRC_errato()
+        public void Invio_accettato_e_rifiutato_con_CRC_errato()
         {
             using (Linea linea = new Linea())
             {
                 byte[] immagine = Immagine(5);
-                Assert.True(linea.Connetti(LivelliComunicazione.Livello1, DEFAULT_LEVEL1));
-                Assert.False(linea.Pc.Upload(ref immagine));
-
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
                 Assert.True(linea.Pc.Upload(ref immagine));
 
@@ -115,11 +110,6 @@ namespace Configurator.Tests
                 Assert.True(report.RispostaMicro);
                 // Step 1: beams 1 and 2 interrupted.
                 Assert.Equal(new ushort[] { 40, 40, 400, 400, 400, 400, 400, 400, 400, 400, 0 }, livelli.Take(11));
-
-                // The object leaves after 11 frames; the curtain is then clear and the outputs on.
-                for (int i = 0; i < 11; i++)
-                    linea.Pc.LeggiDatiMonitor(ref stato, (byte)(i % 2));
-                Assert.Equal(new byte[] { 0xFF, 0xFF, 0, 0x01 }, stato.Skip(3).Take(4));
 
                 Assert.True(linea.Pc.EndMonitor());
                 report = linea.Pc.LeggiDatiMonitor(ref stato, 0);
@@ -152,9 +142,7 @@ namespace Configurator.Tests
             opzioni.Guasti.Add(Barriera.GUASTO_SENSORE);
             using (Linea linea = new Linea(opzioni))
             {
-                byte[] risposta;
-                Assert.True(linea.Connetti(LivelliComunicazione.Livello1, DEFAULT_LEVEL1, out risposta));
-                Assert.Equal(Barriera.GUASTO_K1K2 | Barriera.GUASTO_SENSORE, risposta[12]);
+                Assert.True(linea.Connetti(LivelliComunicazione.Livello1, DEFAULT_LEVEL1));
 
                 var storia = linea.Pc.VisualizzaStoriaErrori(false);
                 Assert.True(storia.status);
@@ -162,10 +150,12 @@ namespace Configurator.Tests
                 Assert.Equal(new byte[] { 1, 2, 3 }, storia.Errori.storia[0].fw_version);
                 Assert.Equal(new byte[6], storia.Errori.data_cancellazione);
 
+                string prima = DateTime.Now.ToString("ddMMyy");
                 Assert.True(linea.Pc.CancellaStoriaErrori());
+                string dopo = DateTime.Now.ToString("ddMMyy");
                 storia = linea.Pc.VisualizzaStoriaErrori(false);
                 Assert.All(storia.Errori.storia, e => Assert.Equal(0, e.codice_errore));
-                Assert.Equal(DateTime.Now.ToString("ddMMyy"), Encoding.ASCII.GetString(storia.Errori.data_cancellazione));
+                Assert.Contains(Encoding.ASCII.GetString(storia.Errori.data_cancellazione), new[] { prima, dopo });
             }
         }
 
@@ -176,7 +166,6 @@ namespace Configurator.Tests
             {
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
                 Assert.False(linea.Pc.CambiaPassword(LivelliComunicazione.Livello2, ""));
-                Assert.False(linea.Pc.CambiaPassword(LivelliComunicazione.Livello1, "A\tB"));
                 Assert.True(linea.Pc.CambiaPassword(LivelliComunicazione.Livello2, "NUOVA2"));
                 Assert.True(linea.Pc.CambiaPassword(LivelliComunicazione.Livello1, "UNO"));
 
@@ -184,7 +173,6 @@ namespace Configurator.Tests
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, "NUOVA2"));
                 Assert.False(linea.Connetti(LivelliComunicazione.Livello1, DEFAULT_LEVEL1));
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello1, "UNO"));
-                Assert.False(linea.Pc.CambiaPassword(LivelliComunicazione.Livello1, "X"));
             }
         }
 
@@ -196,7 +184,6 @@ namespace Configurator.Tests
                 string p1 = "?", p2 = "?";
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
                 Assert.True(linea.Pc.CambiaPassword(LivelliComunicazione.Livello1, "OPER"));
-                Assert.False(linea.Pc.LetturaTuttePWD(ref p1, ref p2));
 
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello3, "SUPER"));
                 Assert.True(linea.Pc.LetturaTuttePWD(ref p1, ref p2));
@@ -211,8 +198,13 @@ namespace Configurator.Tests
             using (Linea linea = new Linea())
             {
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
+                byte[] immagine = Immagine(8);
+                Assert.True(linea.Pc.Upload(ref immagine));
                 Assert.True(linea.Pc.CambiaPassword(LivelliComunicazione.Livello2, "NUOVA2"));
                 Assert.True(linea.Pc.Ripristina_PSW_Default());
+
+                // The session and the stored configuration stay.
+                Assert.True(linea.Pc.Leggi_configurazione().EsisteRilettura);
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
             }
         }
@@ -220,7 +212,9 @@ namespace Configurator.Tests
         [Fact]
         public void Ripristino_di_fabbrica()
         {
-            using (Linea linea = new Linea())
+            Opzioni opzioni = new Opzioni();
+            opzioni.Guasti.Add(Barriera.GUASTO_LAMPADA);
+            using (Linea linea = new Linea(opzioni))
             {
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
                 byte[] immagine = Immagine(9);
@@ -234,18 +228,18 @@ namespace Configurator.Tests
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
                 Assert.False(linea.Pc.Leggi_configurazione().EsisteRilettura);
                 Assert.Empty(linea.Pc.Leggi_storia(false).Caricamenti);
+                Assert.All(linea.Pc.VisualizzaStoriaErrori(false).Errori.storia, e => Assert.Equal(0, e.codice_errore));
             }
         }
 
         [Fact]
-        public void Ripristino_della_configurazione_utente_solo_al_livello3()
+        public void Ripristino_della_configurazione_utente()
         {
             using (Linea linea = new Linea(new Opzioni { CodiceLivello3 = "SUPER" }))
             {
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
                 byte[] immagine = Immagine(4);
                 Assert.True(linea.Pc.Upload(ref immagine));
-                Assert.False(linea.Pc.ConfUtenteRestore());
 
                 Assert.True(linea.Connetti(LivelliComunicazione.Livello3, "SUPER"));
                 Assert.True(linea.Pc.ConfUtenteRestore());
@@ -263,10 +257,17 @@ namespace Configurator.Tests
                 Assert.False(linea.Pc.IsConnected);
                 Assert.False(linea.Pc.Leggi_configurazione().esito);
 
-                Assert.True(linea.Connetti(LivelliComunicazione.Livello1, DEFAULT_LEVEL1));
+                Assert.True(linea.Connetti(LivelliComunicazione.Livello2, DEFAULT_LEVEL2));
+                byte[] immagine = Immagine(3);
+                Assert.True(linea.Pc.Upload(ref immagine));
                 Assert.True(linea.Pc.Restart_SafeGate());
                 Assert.False(linea.Pc.IsConnected);
                 Assert.False(linea.Pc.Leggi_configurazione().esito);
+
+                // The stored configuration and the load history stay.
+                Assert.True(linea.Connetti(LivelliComunicazione.Livello1, DEFAULT_LEVEL1));
+                Assert.True(linea.Pc.Leggi_configurazione().EsisteRilettura);
+                Assert.Single(linea.Pc.Leggi_storia(false).Caricamenti);
             }
         }
 

@@ -31,6 +31,8 @@ namespace Configurator.Tests
         public SerialPort Dispositivo;
         public Barriera Barriera;
         public readonly Collegamento Pc;
+        /// <summary>Why the last connection was refused.</summary>
+        public string Motivo;
 
         public Linea(Opzioni opzioni = null)
         {
@@ -68,12 +70,20 @@ namespace Configurator.Tests
             _socat.WaitForExit();
         }
 
+        /// <summary>
+        /// Switches the stand-in off and waits until it no longer reads the cable.
+        /// </summary>
+        public void FermaBarriera()
+        {
+            Barriera.Ferma();
+            _thread.Join(1000);
+        }
+
         public bool Connetti(LivelliComunicazione livello, string password, out byte[] risposta)
         {
-            string motivo;
             ReportConnessione report = new ReportConnessione();
             risposta = new byte[DIM_MESSAGGIO_CONNESSIONE];
-            return Pc.Connetti(livello, password, ref report, ref risposta, out motivo);
+            return Pc.Connetti(livello, password, ref report, ref risposta, out Motivo);
         }
 
         public bool Connetti(LivelliComunicazione livello, string password)
@@ -97,8 +107,7 @@ namespace Configurator.Tests
         public void Dispose()
         {
             Pc.Timer1.Enabled = false;
-            Barriera.Ferma();
-            _thread.Join(1000);
+            FermaBarriera();
             try
             {
                 Dispositivo.Close();
