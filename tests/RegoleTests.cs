@@ -58,7 +58,7 @@ namespace Configurator.Tests
         /// The frames of a level-1 connection as bytes on the wire, the reply written by hand.
         /// </summary>
         [Fact]
-        public void Richiesta_e_risposta_byte_per_byte()
+        public async Task Richiesta_e_risposta_byte_per_byte()
         {
             using (Linea linea = new Linea())
             {
@@ -77,7 +77,7 @@ namespace Configurator.Tests
                 trama[15] = (byte)(SAFEGATE_PC ^ 12 ^ LEVEL1_CONNECTION_OK ^ 0x11 ^ 0x22 ^ 0x33 ^ 0x44 ^ 5 ^ 6 ^ 7 ^ 30 ^ 16 ^ 0x01);
                 linea.Dispositivo.Write(trama, 0, trama.Length);
 
-                Assert.True(connessione.Result);
+                Assert.True(await connessione);
                 Assert.Equal(new byte[] { 12, LEVEL1_CONNECTION_OK }.Concat(identificazione), risposta);
             }
         }
