@@ -73,8 +73,8 @@ namespace Configurator.Tests
                 Assert.Equal(new byte[] { SAFEGATE_0, 0, 9, LEVEL1_CONNECTION, 0, 0, 0, 0, 0, 0, 0, 0, SAFEGATE_0 ^ 9 ^ LEVEL1_CONNECTION }, richiesta);
 
                 byte[] identificazione = { 0x11, 0x22, 0x33, 0x44, 5, 6, 7, 30, 16, 0x01, 0 };
-                byte[] trama = new byte[] { SAFEGATE_PC, 0, 12, LEVEL1_CONNECTION_OK }.Concat(identificazione).Concat(new byte[1]).ToArray();
-                trama[15] = (byte)(SAFEGATE_PC ^ 12 ^ LEVEL1_CONNECTION_OK ^ 0x11 ^ 0x22 ^ 0x33 ^ 0x44 ^ 5 ^ 6 ^ 7 ^ 30 ^ 16 ^ 0x01);
+                byte xor = SAFEGATE_PC ^ 12 ^ LEVEL1_CONNECTION_OK ^ 0x11 ^ 0x22 ^ 0x33 ^ 0x44 ^ 5 ^ 6 ^ 7 ^ 30 ^ 16 ^ 0x01;
+                byte[] trama = new byte[] { SAFEGATE_PC, 0, 12, LEVEL1_CONNECTION_OK }.Concat(identificazione).Concat(new[] { xor }).ToArray();
                 linea.Dispositivo.Write(trama, 0, trama.Length);
 
                 Assert.True(await connessione);
