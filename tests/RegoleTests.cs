@@ -2,6 +2,7 @@ extern alias simulatore;
 
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
 using My.Resources;
@@ -152,6 +153,15 @@ namespace Configurator.Tests
             ushort crc = CArrayOrderer.Crc16(impostazioni, 24);
             Assert.Equal(crc, immagine[30] | immagine[31] << 8);
             Assert.Equal(crc, utente.conf_utente.identificazione_configurazione_attuale.crc_configurazione_utente);
+
+            // The structures hold the curtain's layout: marshalled, the configuration is the image.
+            Assert.Equal(48, Marshal.SizeOf(typeof(Utente)));
+            IntPtr memoria = Marshal.AllocHGlobal(48);
+            Marshal.StructureToPtr(utente, memoria, false);
+            byte[] struttura = new byte[48];
+            Marshal.Copy(memoria, struttura, 0, 48);
+            Marshal.FreeHGlobal(memoria);
+            Assert.Equal(immagine, struttura.Take(32));
 
             // Another day, the same settings: the same CRC.
             Encoding.ASCII.GetBytes("010100").CopyTo(utente.conf_utente.identificazione_configurazione_attuale.data_configurazione, 0);

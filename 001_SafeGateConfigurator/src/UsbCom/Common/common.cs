@@ -25,21 +25,21 @@ namespace UsbCom.Common
         #endregion
 
         #region ENUM
-        public enum BLIND_TIME { BT_250MSEC, BT_500MSEC, BT_750MSEC, BT_1SEC };
-        public enum CHIUSURA_MUTING { CHIUSURA_BARRIERA, CHIUSURA_SENSORE };
+        public enum BLIND_TIME : byte { BT_250MSEC, BT_500MSEC, BT_750MSEC, BT_1SEC };
+        public enum CHIUSURA_MUTING : byte { CHIUSURA_BARRIERA, CHIUSURA_SENSORE };
         public enum CONTROLLO_MUTING_PARZIALE { ENABLE_PARZIALE, DISABLE_PARZIALE };
-        public enum DIREZIONE       { UP, DOWN, BIDIR};
-        public enum DURATA_OVERRIDE { DURATA_5MIN, DURATA_10MIN, DURATA_15MIN, DURATA_20MIN, DURATA_25MIN, DURATA_30MIN };
+        public enum DIREZIONE : byte       { UP, DOWN, BIDIR};
+        public enum DURATA_OVERRIDE : byte { DURATA_5MIN, DURATA_10MIN, DURATA_15MIN, DURATA_20MIN, DURATA_25MIN, DURATA_30MIN };
         /// <summary>
         /// Numbering starts at 1, so each value times 100 gives milliseconds: T300_MS is 3 and
         /// means 300 ms. No member has the value 0.
         /// </summary>
-        public enum K_READING_TIME  { T100_MS = 1, T200_MS, T300_MS, T400_MS, T500_MS, T600_MS, T700_MS, T800_MS, T900_MS, T1000_MS, T1100_MS, T1200_MS, T1300_MS };
-        public enum MUTING_ENABLE   { NOT_ACTIVE, ENABLE_ONLY, ENABLE_DISABLE};
-        public enum OVERRIDE_TYPE   { OVERRIDE_MAINTAINED, OVERRIDE_PULSED, NON_UTILIZZABILE};
-        public enum TEMPO_FINE_MUTING   { TFM_2_5SEC, TFM_3_0SEC, TFM_3_5SEC, TFM_4_0SEC, TFM_4_5SEC, TFM_5_0SEC, TFM_5_5SEC, TFM_6_0SEC };
-        public enum TEMPO_GAP_SENSORI   { BUCO_500, BUCO_1000 };
-        public enum TEMPO_SENSORI       { TS_2SEC, TS_3SEC, TS_4SEC, TS_5SEC };
+        public enum K_READING_TIME : byte  { T100_MS = 1, T200_MS, T300_MS, T400_MS, T500_MS, T600_MS, T700_MS, T800_MS, T900_MS, T1000_MS, T1100_MS, T1200_MS, T1300_MS };
+        public enum MUTING_ENABLE : byte   { NOT_ACTIVE, ENABLE_ONLY, ENABLE_DISABLE};
+        public enum OVERRIDE_TYPE : byte   { OVERRIDE_MAINTAINED, OVERRIDE_PULSED, NON_UTILIZZABILE};
+        public enum TEMPO_FINE_MUTING : byte   { TFM_2_5SEC, TFM_3_0SEC, TFM_3_5SEC, TFM_4_0SEC, TFM_4_5SEC, TFM_5_0SEC, TFM_5_5SEC, TFM_6_0SEC };
+        public enum TEMPO_GAP_SENSORI : byte   { BUCO_500, BUCO_1000 };
+        public enum TEMPO_SENSORI : byte       { TS_2SEC, TS_3SEC, TS_4SEC, TS_5SEC };
         #endregion
         #region STRUTTURE
         /// <summary>
@@ -52,6 +52,7 @@ namespace UsbCom.Common
             /// <summary>
             /// Six bytes of configuration date, placed in front of the 16-bit CRC.
             /// </summary>
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
             public Byte[] data_configurazione = new Byte[6];
             public UInt16 crc_configurazione_utente;
         }
@@ -87,7 +88,9 @@ namespace UsbCom.Common
         public class Utente
         {
             public Configurazione_utente    conf_utente;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             public Byte[]                   password_livello1 = new Byte[8];
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
             public Byte[]                   password_livello2 = new Byte[8];
         }
         /// <summary>

@@ -123,7 +123,7 @@ namespace SafeGateConfigurator.UsbCom.USB_Find
         //          Vendor ID to set.
         //
         [DllImport("CP210xManufacturing.dll")]
-        public static extern Int16 CP210x_SetVid(Int32 cyHandle, ref Int32 wVid);
+        public static extern Int16 CP210x_SetVid(Int32 cyHandle, Int32 wVid);
 
         //
         // CP210x_SetPid
@@ -137,7 +137,7 @@ namespace SafeGateConfigurator.UsbCom.USB_Find
         //          Product ID to set.
         //
         [DllImport("CP210xManufacturing.dll")]
-        public static extern Int16 CP210x_SetPid(Int32 cyHandle, ref Int32 wPid);
+        public static extern Int16 CP210x_SetPid(Int32 cyHandle, Int32 wPid);
 
         //
         // CP210x_SetProductString
@@ -153,7 +153,7 @@ namespace SafeGateConfigurator.UsbCom.USB_Find
         //          Length of the product string to be programmed into the Product String.
         //
         [DllImport("CP210xManufacturing.dll")]
-        public static extern Int16 CP210x_SetProductString(Int32 cyHandle, ref Byte lpProduct, ref Int32 bLength);
+        public static extern Int16 CP210x_SetProductString(Int32 cyHandle, ref Byte lpProduct, Int32 bLength);
 
         //
         // CP210x_SetSerialNumber
@@ -177,7 +177,7 @@ namespace SafeGateConfigurator.UsbCom.USB_Find
 	        Int32 cyHandle,
 	        ref Byte        lpSerialNumber,
 	        Byte      bLength,
-	        ref Boolean        bConvertToUnicode
+	        Boolean        bConvertToUnicode
             );
 
         //
@@ -192,7 +192,7 @@ namespace SafeGateConfigurator.UsbCom.USB_Find
         //          When true, the parameter will be set to take self power appropriately.
         //
         [DllImport("CP210xManufacturing.dll")]
-        public static extern Int16 CP210x_SetSelfPower(Int32 cyHandle, ref Boolean bSelfPower);
+        public static extern Int16 CP210x_SetSelfPower(Int32 cyHandle, Boolean bSelfPower);
         
         //
         // CP210x_SetMaxPower
@@ -208,7 +208,7 @@ namespace SafeGateConfigurator.UsbCom.USB_Find
         //
 
         [DllImport("CP210xManufacturing.dll")]
-        public static extern Int16 CP210x_SetMaxPower(Int32 cyHandle, ref Int32 bMaxPower);
+        public static extern Int16 CP210x_SetMaxPower(Int32 cyHandle, Int32 bMaxPower);
         
         //
         // CP210x_SetDeviceVersion
@@ -222,7 +222,7 @@ namespace SafeGateConfigurator.UsbCom.USB_Find
         //          Device version to set in the USB standard device descriptor.
         //
         [DllImport("CP210xManufacturing.dll")]
-        public static extern Int16 CP210x_SetDeviceVersion(Int32 cyHandle, ref Int32 wVersion);
+        public static extern Int16 CP210x_SetDeviceVersion(Int32 cyHandle, Int32 wVersion);
 
         //==============================================================
         //   GET DEVICE DESCRIPTOR FUNCTIONS
