@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
 using SafeGateConfigurator.ViewModel;
@@ -90,8 +91,8 @@ namespace SafeGateConfigurator.Level
                 _data[NumeroRaggiMonitor - i - 1].X2 = (5 + diff);
 
                 // Collects the line ends as "x,y " pairs, from the bottom line up, so the view can
-                // draw a polyline through them.
-                Punti += _data[NumeroRaggiMonitor - i - 1].X2 + "," + _data[NumeroRaggiMonitor - i - 1].Y2 + " ";
+                // draw a polyline through them; the numbers take a decimal point in any culture.
+                Punti += _data[NumeroRaggiMonitor - i - 1].X2.ToString(CultureInfo.InvariantCulture) + "," + _data[NumeroRaggiMonitor - i - 1].Y2.ToString(CultureInfo.InvariantCulture) + " ";
             }
             MainViewModel.Instance.InterpolatoreLivelli = Punti;
         }

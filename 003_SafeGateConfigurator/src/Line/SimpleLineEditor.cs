@@ -90,8 +90,7 @@ namespace SafeGateConfigurator.Line
             // highest-labelled beam first.
             int index1 = this.RaggiMonitor - 1;
             int num1 = ArrayMonitor[0] - 4;
-            // Line 0 starts blue and keeps that colour unless the bit that follows the last beam
-            // bit is reached.
+            // Line 0 starts blue and keeps that colour unless the last beam's bit is reached.
             this._data[0].Color = Brushes.Blue;
             for (int index2 = 0; index2 < num1; ++index2)
             {
@@ -105,8 +104,8 @@ namespace SafeGateConfigurator.Line
                         else
                             this._data[index1].Color = Brushes.LimeGreen;
                         --index1;
-                        // Stops after the first line is coloured; the bit after it in the same
-                        // byte is read below as the synchronisation flag.
+                        // Stops after line 0, the last beam, is coloured; the last beam is the
+                        // synchronisation beam, so the same bit is read below as its flag.
                         if (index1 == -1)
                             break;
                     }

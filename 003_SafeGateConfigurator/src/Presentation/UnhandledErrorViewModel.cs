@@ -174,10 +174,11 @@ namespace SafeGateConfigurator.Presentation
             }
             finally
             {
-                // The finally block always resets the cursor and disposes the mail, and the
-                // success box shows only when Send did not throw.
+                // The finally block always resets the cursor and disposes the mail and the client,
+                // and the success box shows only when Send did not throw.
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                 mail.Dispose();
+                smtp.Dispose();
                 if (IsMailSend == true)
                     System.Windows.MessageBox.Show(MailMessageReport + My.Resources.Labels.Mail_MessaggioInviato, My.Resources.Labels.Mail_Invio, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }

@@ -69,12 +69,10 @@ namespace SafeGateConfigurator.Validation
             // rileggo il valore dal file temporaneo e cancello il file.
             try
             {
-                FileStream SVRFs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                BinaryReader SVRBr = new BinaryReader(SVRFs);
-
-                ret.Valore = SVRBr.ReadInt32(); //Leggi 4 Bytes
-                SVRBr.Close();
-                SVRFs.Close();
+                // The file is closed also when the read fails.
+                using (FileStream SVRFs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                using (BinaryReader SVRBr = new BinaryReader(SVRFs))
+                    ret.Valore = SVRBr.ReadInt32(); //Leggi 4 Bytes
                 // The file is deleted only after a successful read, so it stays on disk if the
                 // read fails.
                 File.Delete(fileName);

@@ -670,10 +670,10 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
                 // Aggiorna Interfaccia Grafica Monitor
                 else
                 {
-                        // The UI refresh goes through CurrentDispatcher, the dispatcher of the
-                        // thread that makes the call. The three arguments are fixed values;
+                        // The UI refresh runs on the window's thread, through the application's
+                        // dispatcher. The three arguments are fixed values;
                         // ReceiveThreadMonitorMessage ignores them and reads the shared buffers.
-                        System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(ThreadMonitor_NotifyMainWindow, old_head_raggi, old_raggi, false);
+                        System.Windows.Application.Current.Dispatcher.Invoke(ThreadMonitor_NotifyMainWindow, old_head_raggi, old_raggi, false);
                     // azzera il contatore se hai ricezione buona off retry
                     retry = 0;
                     // attendo buffer full per poter ripristinare la visualizzazione dello stato barriera

@@ -136,11 +136,34 @@ namespace SafeGateConfigurator.ViewModel
             // The hash covers the root text exactly as serialised at this point. Adding, removing
             // or reordering any element above changes the stored ControlRecord.
             string eStr = lEleRoot.ToString();
-            // Stored as the int from string.GetHashCode, so LeggiXML must read it back with
+            // Stored as the int from CodiceControllo, so LeggiXML must read it back with
             // int.Parse.
-            XElement eControl = new XElement("ControlRecord", eStr.GetHashCode());
+            XElement eControl = new XElement("ControlRecord", CodiceControllo(eStr));
             lEleRoot.Add(eControl);
             return lEleRoot;
+        }
+
+        /// <summary>
+        /// The ControlRecord of a text: the string hash of a 32-bit .NET Framework process, where
+        /// the files have always been written, computed here so that it is the same in every
+        /// process, machine and runtime. Two UTF-16 characters make one 32-bit word, the first in
+        /// the low half; past the end of the text a character counts as 0.
+        /// </summary>
+        private static int CodiceControllo(string testo)
+        {
+            int Parola(int k) => testo[k] | (k + 1 < testo.Length ? testo[k + 1] << 16 : 0);
+
+            int hash1 = (5381 << 16) + 5381;
+            int hash2 = hash1;
+            int i = 0;
+            for (; testo.Length - i > 2; i += 4)
+            {
+                hash1 = ((hash1 << 5) + hash1 + (hash1 >> 27)) ^ Parola(i);
+                hash2 = ((hash2 << 5) + hash2 + (hash2 >> 27)) ^ Parola(i + 2);
+            }
+            if (i < testo.Length)
+                hash1 = ((hash1 << 5) + hash1 + (hash1 >> 27)) ^ Parola(i);
+            return hash1 + (hash2 * 1566083941);
         }
 
         /// <summary>
@@ -166,7 +189,7 @@ namespace SafeGateConfigurator.ViewModel
 
             // Any mismatch, including a hand-edited value, rejects the whole file before any
             // property is touched.
-            if (xData.ToString().GetHashCode() != lControlRecord)
+            if (CodiceControllo(xData.ToString()) != lControlRecord)
             {
                 System.Windows.MessageBox.Show(My.Resources.Labels.FileCorrotto, My.Resources.Labels.Errore, MessageBoxButton.OK, MessageBoxImage.Error);
                 resultXML = false;
