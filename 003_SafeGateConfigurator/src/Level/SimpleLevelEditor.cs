@@ -102,7 +102,8 @@ namespace SafeGateConfigurator.Level
             this._activeSimpleLine = activeSimpleLine;
             this._activeSimpleLine.IsSelected = true;
             for (int index = 0; index <= this._data.Count - 1; ++index)
-                this._data[index].Color = Brushes.Purple;
+                if (this._data[index] == activeSimpleLine)
+                    this._data[index].Color = Brushes.Purple;
         }
 
         public void UnsetActiveLine()

@@ -136,15 +136,16 @@ namespace SafeGateConfigurator.Line
         }
 
         /// <summary>
-        /// Marks the chosen line and turns every line purple; UnsetActiveLine does not restore the
-        /// colours.
+        /// Marks the chosen line and turns it purple; UnsetActiveLine does not restore its
+        /// colour.
         /// </summary>
         public void SetActiveLine(SimpleLine activeSimpleLine)
         {
             this._activeSimpleLine = activeSimpleLine;
             this._activeSimpleLine.IsSelected = true;
             for (int index = 0; index <= this._data.Count - 1; ++index)
-                this._data[index].Color = Brushes.Purple;
+                if (this._data[index] == activeSimpleLine)
+                    this._data[index].Color = Brushes.Purple;
         }
 
         public void UnsetActiveLine()
