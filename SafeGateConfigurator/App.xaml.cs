@@ -15,14 +15,14 @@ namespace SafeGateConfigurator
     {
         public void OnUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            this.HandleUnhanldedError(e.Exception);
+            this.HandleUnhandledError(e.Exception);
             e.Handled = true;
         }
 
         /// <summary>
-        /// This method is called by the App object to Handle Unhanlded errors.
+        /// This method is called by the App object to handle unhandled errors.
         /// </summary>
-        public void HandleUnhanldedError(Exception e)
+        public void HandleUnhandledError(Exception e)
         {
             // The error is shown modally and the application then shuts down; it never carries on
             // after an unhandled exception.

@@ -65,8 +65,8 @@ namespace SafeGateConfigurator
                 FileOpenCore(e.Filepath);
             };
 
-            // Closing by any route asks for confirmation and may be cancelled; see login_Closing.
-            Closing += login_Closing;
+            // Closing by any route asks for confirmation and may be cancelled; see MainWindow_Closing.
+            Closing += MainWindow_Closing;
             this.linesItemsControl.ItemsSource = _simpleLineEditor.Data;
             this.levelItemsControl.ItemsSource = _simpleLevelEditor.Data;            
 
@@ -173,16 +173,15 @@ namespace SafeGateConfigurator
         private void Chiudi(object sender, RoutedEventArgs e)
         {
             // Close command path. Environment.Exit ends the process without raising Closing, so
-            // the questions in login_Closing are not asked a second time.
+            // the questions in MainWindow_Closing are not asked a second time.
             MainViewModel viewModel = System.Windows.Application.Current.MainWindow.DataContext as MainViewModel;
 
             if (System.Windows.MessageBox.Show(My.Resources.Labels.uscita, My.Resources.CompanyLabels.Prodotto, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
             {
                 bool ret = true;
 
-                object p = "save";
                 // The CRC comparison below reads its values after this validation call.
-                viewModel.OnExecuteValidateCommand (p);
+                viewModel.OnExecuteValidateCommand("save");
 
                 // Differing CRCs count as unsaved changes; equal ones exit without offering to
                 // save.
@@ -190,9 +189,8 @@ namespace SafeGateConfigurator
                 {
                     if (System.Windows.MessageBox.Show(My.Resources.Labels.salva, My.Resources.CompanyLabels.Prodotto, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
                     {
-                        p = null;
                         // A false result from saving keeps the application open.
-                        ret = viewModel.OnExecuteSaveCommand(p);
+                        ret = viewModel.OnExecuteSaveCommand(null);
                     }
                 }
 
@@ -211,11 +209,11 @@ namespace SafeGateConfigurator
         #region gestione e chiusura della finestra principale
 
         /// <summary>
-        /// Logins the closing.
+        /// Asks before the main window closes.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="CancelEventArgs"/> instance containing the event data.</param>
-        private void login_Closing(object sender, CancelEventArgs e)
+        private void MainWindow_Closing(object sender, CancelEventArgs e)
         {
 
             // Same sequence as Chiudi, but it cancels the close instead of returning. Answering No
@@ -226,15 +224,13 @@ namespace SafeGateConfigurator
             {
                 bool ret = true;
 
-                object p = "save";
-                viewModel.OnExecuteValidateCommand (p);
+                viewModel.OnExecuteValidateCommand("save");
 
                 if (MainViewModel.Instance.StoreCRCPerFile != MainViewModel.Instance.CRCPerFile)
                 {
                     if (System.Windows.MessageBox.Show(My.Resources.Labels.salva, My.Resources.CompanyLabels.Prodotto, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
                     {
-                        p = null;
-                        ret = viewModel.OnExecuteSaveCommand(p);
+                        ret = viewModel.OnExecuteSaveCommand(null);
                     }
                 }
                 //cliccato su annulla non voglio salvare
@@ -347,12 +343,8 @@ namespace SafeGateConfigurator
             //mi serve per ottimizzare le posizioni dei punti di inizio e fine tirati da memoria
             Pen docPen = new Pen(Brushes.Black, 1 * realPixelWidth);
 
-            Pen itemPen = new Pen(Brushes.Black, 1);
-
-
-            Double offset = itemPen.Thickness / 2;
-            // Forced to zero so both editors place lines exactly at the given values.
-            offset = 0; //non voglio nessun delta +-
+            // Zero, so both editors place lines exactly at the given values.
+            double offset = 0; //non voglio nessun delta +-
             _simpleLineEditor.AddParallelLine(value, offset);
 
             _simpleLevelEditor.AddParallelLine(value, offset);

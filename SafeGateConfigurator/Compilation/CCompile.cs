@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SafeGateConfigurator.ViewModel;
 using static UsbCom.Common.common;
+using static SafeGateConfigurator.UsbCom.Common.constant_pc;
 using SafeGateConfigurator.Validation;
 using System.Text;
 using SafeGateConfigurator.BaseEditors;
@@ -299,7 +300,7 @@ namespace SafeGateConfigurator.Compilation
                         NumeroRaggi = Convert.ToInt32(m_CC.NumeroRaggi) - 1;
                     }
                     else
-                        NumeroRaggi = 128;
+                        NumeroRaggi = MAX_NUMBER_RAYS;
                     
                     safegate_data.conf_utente.programmazione_muting_parziale.abilitazione_muting_parziale = 1; //enable
 
@@ -523,19 +524,19 @@ namespace SafeGateConfigurator.Compilation
 
             // Both buffers are fixed at 8 bytes and zero-padded, matching the 8-byte comparisons
             // below.
-            safegate_data.password_livello1 = StrToByteArray("", 8);
-            safegate_data.password_livello2 = StrToByteArray("PASSWORD", 8);
+            safegate_data.password_livello1 = StrToByteArray("", LUNGHEZZA_PASSWORD);
+            safegate_data.password_livello2 = StrToByteArray("PASSWORD", LUNGHEZZA_PASSWORD);
             byte[] password = Encoding.ASCII.GetBytes("PASSWORD");
 
             //----------VERIFICA PASSWORD BIT ALTI NOT VALIDI--------
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < LUNGHEZZA_PASSWORD; i++)
             {
                 if (safegate_data.password_livello1[i] != 0)
                 {
                     mvTUV.RaiseMemoryError();
                 }
             }
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < LUNGHEZZA_PASSWORD; i++)
             {
                 if (safegate_data.password_livello2[i] != password[i])
                 {
@@ -556,18 +557,15 @@ namespace SafeGateConfigurator.Compilation
         private void GetIdentificazioneConfigurazione(ref Identificazione_configurazione identificazione)
         {
             string sDate = DateTime.Now.ToString("ddMMyy");
-            byte[] vettore = new byte[6];
-            byte[] d1 = new byte[6];
-
-            d1 = StrToByteArray(sDate);
+            byte[] ascii = StrToByteArray(sDate);
             for (int i = 0; i < 6; i++)
             {
-                identificazione.data_configurazione[i] = d1[i];
+                identificazione.data_configurazione[i] = ascii[i];
             }
 
             // The date string is encoded a second time and compared with what was stored. The
             // first mismatch raises a memory error and stops the check.
-            vettore = StrToByteArray(sDate);
+            byte[] vettore = StrToByteArray(sDate);
             for (int i = 0; i < 6; i++)
             {
                 if (vettore[i] != identificazione.data_configurazione[i])
@@ -590,17 +588,17 @@ namespace SafeGateConfigurator.Compilation
         private static byte[] StrToByteArray(string str, int iSize)
         {
             byte[] vettore = new byte[iSize];
-            byte[] d1;
+            byte[] ascii;
 
             for (int i = 0; i < iSize; i++)
             {
                 vettore[i] = 0;
             }
 
-            d1 = new System.Text.ASCIIEncoding().GetBytes(str);
-            for (int i = 0; i < d1.Length; i++)
+            ascii = new System.Text.ASCIIEncoding().GetBytes(str);
+            for (int i = 0; i < ascii.Length; i++)
             {
-                vettore[i] = d1[i];
+                vettore[i] = ascii[i];
             }
 
             return vettore;

@@ -34,7 +34,7 @@ namespace SafeGateConfigurator.Level
             }
             set
             {
-                this._p1.X = (double)value;
+                this._p1.X = value;
                 this.OnPropertyChanged("X1");
             }
         }

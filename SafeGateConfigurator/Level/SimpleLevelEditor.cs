@@ -15,7 +15,7 @@ namespace SafeGateConfigurator.Level
     {
         private int RaggiMonitor;
         private ObservableCollection<SimpleLevel> _data;
-        private SimpleLevel _activeSimpleLine;
+        private SimpleLevel _activeSimpleLevel;
         private double yy = 0.1D;
         private Random _rndGenerator = new Random();
 
@@ -35,7 +35,7 @@ namespace SafeGateConfigurator.Level
         {
             get
             {
-                return this._activeSimpleLine != null;
+                return this._activeSimpleLevel != null;
             }
         }
 
@@ -50,23 +50,23 @@ namespace SafeGateConfigurator.Level
         /// </summary>
         public void AddParallelLine(int[] DatiRaggi, double halfPenWidth)
         {
-            int configMonitorNumRay = DatiRaggi[1];
-            this.RaggiMonitor = (int)DatiRaggi[0];
-            int linesInitMonitor1 = DatiRaggi[2];
+            int pitch = DatiRaggi[1];
+            this.RaggiMonitor = DatiRaggi[0];
+            int firstOffset = DatiRaggi[2];
 
             _data.Clear();
 
-            yy = linesInitMonitor1;
-            int colorIndex = 0;
+            yy = firstOffset;
+            int lineNumber = 0;
             for (int i = 0; i < DatiRaggi[0]; ++i)
             {
                 Point point1 = new Point(5, yy + halfPenWidth);
                 Point point2 = new Point(195, yy + halfPenWidth);
-                colorIndex = DatiRaggi[0] - i;
+                lineNumber = DatiRaggi[0] - i;
 
-                SimpleLevel simpleLine = new SimpleLevel(point1, point2, colorIndex);
-                this._data.Add(simpleLine);
-                yy += configMonitorNumRay;
+                SimpleLevel simpleLevel = new SimpleLevel(point1, point2, lineNumber);
+                this._data.Add(simpleLevel);
+                yy += pitch;
             }
         }
 
@@ -97,28 +97,28 @@ namespace SafeGateConfigurator.Level
             MainViewModel.Instance.InterpolatoreLivelli = Punti;
         }
 
-        public void SetActiveLine(SimpleLevel activeSimpleLine)
+        public void SetActiveLine(SimpleLevel activeSimpleLevel)
         {
-            this._activeSimpleLine = activeSimpleLine;
-            this._activeSimpleLine.IsSelected = true;
+            this._activeSimpleLevel = activeSimpleLevel;
+            this._activeSimpleLevel.IsSelected = true;
             for (int index = 0; index <= this._data.Count - 1; ++index)
-                if (this._data[index] == activeSimpleLine)
+                if (this._data[index] == activeSimpleLevel)
                     this._data[index].Color = Brushes.Purple;
         }
 
         public void UnsetActiveLine()
         {
-            if (this._activeSimpleLine != null)
-                this._activeSimpleLine.IsSelected = false;
-            this._activeSimpleLine = (SimpleLevel)null;
+            if (this._activeSimpleLevel != null)
+                this._activeSimpleLevel.IsSelected = false;
+            this._activeSimpleLevel = null;
         }
 
         public void SetActiveLinePosition(double deltaX, double deltaY)
         {
-            this._activeSimpleLine.X1 = this._activeSimpleLine.X1 - deltaX;
-            this._activeSimpleLine.Y1 = this._activeSimpleLine.Y1 - deltaY;
-            this._activeSimpleLine.X2 = this._activeSimpleLine.X2 - deltaX;
-            this._activeSimpleLine.Y2 = this._activeSimpleLine.Y2 - deltaY;
+            this._activeSimpleLevel.X1 = this._activeSimpleLevel.X1 - deltaX;
+            this._activeSimpleLevel.Y1 = this._activeSimpleLevel.Y1 - deltaY;
+            this._activeSimpleLevel.X2 = this._activeSimpleLevel.X2 - deltaX;
+            this._activeSimpleLevel.Y2 = this._activeSimpleLevel.Y2 - deltaY;
         }
     }
 }

@@ -50,34 +50,34 @@ namespace SafeGateConfigurator.Line
         /// </summary>
         public void AddParallelLine(int[] DatiRaggi, double halfPenWidth)
         {
-            int configMonitorNumRay = DatiRaggi[1];
-            this.RaggiMonitor = (int)DatiRaggi[0];
-            int linesInitMonitor1 = DatiRaggi[2];
+            int pitch = DatiRaggi[1];
+            this.RaggiMonitor = DatiRaggi[0];
+            int firstOffset = DatiRaggi[2];
 
             _data.Clear();
 
-            yy = linesInitMonitor1;
-            int colorIndex = 0;
+            yy = firstOffset;
+            int lineNumber = 0;
             // Lines are added top to bottom but labelled from the beam count down, so with 8 beams
             // the first line is labelled 8 and the last 1.
             for (int i = 0; i < DatiRaggi[0]; ++i)
             {
                 Point point1 = new Point(84, yy + halfPenWidth);
                 Point point2 = new Point(264, yy + halfPenWidth);
-                colorIndex = DatiRaggi[0] - i;
+                lineNumber = DatiRaggi[0] - i;
 
-                SimpleLine simpleLine = new SimpleLine(point1, point2, colorIndex);
+                SimpleLine simpleLine = new SimpleLine(point1, point2, lineNumber);
                 this._data.Add(simpleLine);
                 // With pitch 10 and offset 20, lines sit at 20, 30, 40 and so on; after the loop
                 // yy is one pitch below the last line.
-                yy += configMonitorNumRay;
+                yy += pitch;
             }
             // The partial muting band spans PartialMutingRaysNum beams of pitch each; its top is
             // placed so the band ends half a pitch above yy, which is below the last beam.
-            MainViewModel.Instance.AltezzaAreaMutingParziale = MainViewModel.Instance.PartialMutingRaysNum * configMonitorNumRay;
+            MainViewModel.Instance.AltezzaAreaMutingParziale = MainViewModel.Instance.PartialMutingRaysNum * pitch;
             // Example: 8 beams, pitch 10, offset 20 gives yy = 100; with 3 partial rays the height
             // is 30 and the position 100 - 30 - 5 = 65.
-            MainViewModel.Instance.PosizioneAreaMutingParziale = (int)yy - MainViewModel.Instance.AltezzaAreaMutingParziale - configMonitorNumRay / 2;
+            MainViewModel.Instance.PosizioneAreaMutingParziale = (int)yy - MainViewModel.Instance.AltezzaAreaMutingParziale - pitch / 2;
         }
 
         /// <summary>
@@ -88,32 +88,32 @@ namespace SafeGateConfigurator.Line
         {
             // Bits are assigned from the last line upward, because the lines are stored with the
             // highest-labelled beam first.
-            int index1 = this.RaggiMonitor - 1;
-            int num1 = ArrayMonitor[0] - 4;
+            int line = this.RaggiMonitor - 1;
+            int stateBytes = ArrayMonitor[0] - 4;
             // Line 0 starts blue and keeps that colour unless the last beam's bit is reached.
             this._data[0].Color = Brushes.Blue;
-            for (int index2 = 0; index2 < num1; ++index2)
+            for (int byteIndex = 0; byteIndex < stateBytes; ++byteIndex)
             {
                 try
                 {
-                    int index3;
-                    for (index3 = 1; index3 < 256; index3 <<= 1)
+                    int bit;
+                    for (bit = 1; bit < 256; bit <<= 1)
                     {
-                        if (((int)ArrayMonitor[index2 + 3] & index3) == 0)
-                            this._data[index1].Color = Brushes.Red;
+                        if ((ArrayMonitor[byteIndex + 3] & bit) == 0)
+                            this._data[line].Color = Brushes.Red;
                         else
-                            this._data[index1].Color = Brushes.LimeGreen;
-                        --index1;
+                            this._data[line].Color = Brushes.LimeGreen;
+                        --line;
                         // Stops after line 0, the last beam, is coloured; the last beam is the
                         // synchronisation beam, so the same bit is read below as its flag.
-                        if (index1 == -1)
+                        if (line == -1)
                             break;
                     }
-                    if (index1 == -1)
+                    if (line == -1)
                     {
                         // A clear bit shows line 0 dashed in red with the not-synchronised label;
                         // a set bit shows it solid green.
-                        if (((int)ArrayMonitor[index2 + 3] & index3) == 0)
+                        if ((ArrayMonitor[byteIndex + 3] & bit) == 0)
                         {
                             Data[0].DashArray = "4 2";
                             this._data[0].Color = Brushes.Red;
@@ -152,7 +152,7 @@ namespace SafeGateConfigurator.Line
         {
             if (this._activeSimpleLine != null)
                 this._activeSimpleLine.IsSelected = false;
-            this._activeSimpleLine = (SimpleLine)null;
+            this._activeSimpleLine = null;
         }
 
         /// <summary>

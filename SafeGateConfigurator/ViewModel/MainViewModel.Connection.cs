@@ -10,6 +10,7 @@ using System.Windows.Threading;
 using Microsoft.Win32.SafeHandles;
 using System.Runtime.InteropServices;
 using SafeGateConfigurator.UsbCom;
+using static UsbCom.Common.common;
 
 namespace SafeGateConfigurator.ViewModel
 {
@@ -27,7 +28,7 @@ namespace SafeGateConfigurator.ViewModel
         bool OnExecuteReportCommand(object parameter)
         {
             List<string> Errori = new List<string>();
-            byte[] Configurazione = new byte[32];
+            byte[] Configurazione = new byte[DIM_CONFIGURAZIONE_UTENTE];
             bool Compilato = cc.compile(ref Configurazione, ref Errori);
 
             string Stampa = Labels.InfoAzienda + ": " + InfoAzienda.Azienda + "\r\n"
@@ -66,7 +67,7 @@ namespace SafeGateConfigurator.ViewModel
         {
             List<string> Errori = new List<string>();
             string Risultato = "";
-            byte[] Configurazione = new byte[32];
+            byte[] Configurazione = new byte[DIM_CONFIGURAZIONE_UTENTE];
 
             if (parameter == null)
                 parameter = "";
@@ -147,8 +148,8 @@ namespace SafeGateConfigurator.ViewModel
         /// </summary>
         private void ConfiguraTipoBarriera(ref byte[] ArrayRisposta)
         {
-            byte Raggi = (byte)ArrayRisposta[10]; ;
-            byte Risoluzione = (byte)ArrayRisposta[9];
+            byte Raggi = ArrayRisposta[10];
+            byte Risoluzione = ArrayRisposta[9];
 
             // Each byte is printed in decimal, so bytes 1, 4, 12 give "1.4.12".
             VersioneFwSafeGateRilevata = (ArrayRisposta[6]).ToString() + "." + (ArrayRisposta[7]).ToString() + "." + (ArrayRisposta[8]).ToString();
@@ -544,7 +545,7 @@ namespace SafeGateConfigurator.ViewModel
             UsbCom.UsbCom.RiletturaSafeGate ConfigurazioneLetta;
             // The identification reply fills bytes 0–12. Byte 11 holds the model and configured
             // bits, byte 12 holds the wiring and fault bits.
-            byte[] ArrayRisposta = new byte[13];
+            byte[] ArrayRisposta = new byte[DIM_MESSAGGIO_CONNESSIONE];
             string Password1 = "";
             string Password2 = "";
 
@@ -1167,7 +1168,7 @@ namespace SafeGateConfigurator.ViewModel
                     // byte at [32] and low byte at [31]. For example [31]=0x34 and [32]=0x12 gives
                     // 1234H, so it can be compared with the value shown by validation.
                     UInt16 crc = (UInt16)(ConfigurazioneLetta.Rilettura[32] << 8);
-                    crc += (byte)ConfigurazioneLetta.Rilettura[31];
+                    crc += ConfigurazioneLetta.Rilettura[31];
 
                     string CRC = "CRC: " + crc.ToString("X4") + "H";
 

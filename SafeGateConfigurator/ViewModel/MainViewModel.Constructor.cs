@@ -16,6 +16,7 @@ using System.Windows.Forms;
 using SafeGateConfigurator.BaseEditors;
 using SafeGateConfigurator.Validation;
 using SafeGateConfigurator.UsbCom;
+using static UsbCom.Common.common;
 
 
 namespace SafeGateConfigurator.ViewModel
@@ -25,8 +26,8 @@ namespace SafeGateConfigurator.ViewModel
        
         public InfoUser InfoAzienda = new InfoUser();
 
-        public byte[] RispostaStatoMonitor = new byte[21];
-        public UInt16[] RispostaLivelloRaggiMonitor = new UInt16[64];
+        public byte[] RispostaStatoMonitor = new byte[DIMENSIONE_DATI_MONITOR];
+        public UInt16[] RispostaLivelloRaggiMonitor = new UInt16[MAX_NUMBER_RAYS_LR];
 
         private ArrayList m_ThreadList = new ArrayList();       
 

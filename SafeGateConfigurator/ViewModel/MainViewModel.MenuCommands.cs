@@ -11,10 +11,10 @@ using System.Threading;
 using SafeGateConfigurator.UsbCom;
 using SafeGateConfigurator.Compilation;
 using System.Windows.Controls;
-using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Linq;
 using SafeGateConfigurator.UsbCom.Common;
+using static UsbCom.Common.common;
 
 namespace SafeGateConfigurator.ViewModel
 {
@@ -31,7 +31,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
     {
         List<string> moreErrorMessage = new List<string>();
         string MsgError = "";
-        byte[] ConfigurazioneEeprom = new byte[32];
+        byte[] ConfigurazioneEeprom = new byte[DIM_CONFIGURAZIONE_UTENTE];
 
         // On a failed compile, the dialog is shown and false returned only if there are messages.
         // A failure with an empty message list falls through and the method returns true without
@@ -379,7 +379,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         UsbCom.UsbCom.RiletturaSafeGate ReadEeprom;
         int CRCproject;
         List<string> moreErrorMessage = new List<string>();
-        byte[] ConfigurazioneEeprom = new byte[32];
+        byte[] ConfigurazioneEeprom = new byte[DIM_CONFIGURAZIONE_UTENTE];
 
 
         // richiesta bidirezione non è abilitata la prima doplice handshake faccio il monitor
@@ -398,7 +398,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         {
 
             common_local.ReportConnessione MyConnessioneStruc = new common_local.ReportConnessione();
-            byte[] Cr_08 = new byte[13];
+            byte[] Cr_08 = new byte[DIM_MESSAGGIO_CONNESSIONE];
             // Cr_08 receives the 13-byte connection reply. ConfiguraTipoBarriera and the bit test
             // further down both read from it.
             if (_Communication.Connessione("monitor", ref MyConnessioneStruc, ref Cr_08))// nuova fase connessione
@@ -480,7 +480,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
                     {
                         LarghezzaLivelli = 200;
 
-                        for (int i = 0; i < 64; i++)
+                        for (int i = 0; i < MAX_NUMBER_RAYS_LR; i++)
                         {
                             RispostaLivelloRaggiMonitor[i] = 0;
                         }
@@ -698,12 +698,12 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
                     // durante la connessione il contatore viene azzerato.
                     retry = 0;
                     // attendo un tempo in modo che si colleghi in modo stabile. ma con questa comanda il micro deve anche cambiare sincronia.
-                    byte[] Broadcast_bufferLL = new byte[150];
+                    byte[] Broadcast_bufferLL = new byte[constant_pc.MAX_MESSAGE_LEN_PC];
                     // Only bytes 2 to 4 of the 150-byte broadcast buffer are set; all other bytes
                     // stay zero.
                     Broadcast_bufferLL[2] = 2;//CONNESSIONE_EXT_BOOT
-                    Broadcast_bufferLL[3] = 0x56;// 'V'
-                    Broadcast_bufferLL[4] = 0x66;//'f'
+                    Broadcast_bufferLL[3] = constant_pc.BROADCAST_COMMAND_PC;
+                    Broadcast_bufferLL[4] = constant_pc.INIT_COMMUNICATION;
                     _Communication.Spedisci_messaggio_broadcast(ref Broadcast_bufferLL);
                     System.Threading.Thread.Sleep(150);
                     _Communication.Spedisci_messaggio_broadcast(ref Broadcast_bufferLL);
@@ -1199,8 +1199,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         else if (PosizioneTopBarrieriaDown >= 370)
         {
             // For example, Down = 740 gives a scale of 0.5, so a pitch of 15 becomes 7.
-            double temp = (double)370.0 / PosizioneTopBarrieriaDown;
-            Pitch = (int)decimal.Truncate((decimal)((int)((double)Pitch * temp)));
+            Pitch = (int)(Pitch * (370.0 / PosizioneTopBarrieriaDown));
             if (Pitch < 1)
             {
                 Pitch = 1;// tengo naturalmente una sola la sequenza

@@ -19,7 +19,7 @@ namespace SafeGateConfigurator.ViewModel
             get { return _NumChiusuraMuting; }
             private set
             {
-                if (!object.Equals((object)value, (object)this.NumChiusuraMuting))
+                if (!object.Equals(value, this.NumChiusuraMuting))
                 {
                     this._NumChiusuraMuting = value;
                     this.OnPropertyChanged("NumChiusuraMuting");
@@ -72,7 +72,7 @@ namespace SafeGateConfigurator.ViewModel
             get { return _NumPulsedMuting; }
             private set
             {
-                if (!object.Equals((object)value, (object)this.NumPulsedMuting))
+                if (!object.Equals(value, this.NumPulsedMuting))
                 {
                     this._NumPulsedMuting = value;
                     this.OnPropertyChanged("NumPulsedMuting");
@@ -128,7 +128,7 @@ namespace SafeGateConfigurator.ViewModel
             get { return _PosizioneSensore2; }
             private set
             {
-                if (!object.Equals((object)value, (object)this.PosizioneSensore2))
+                if (!object.Equals(value, this.PosizioneSensore2))
                 {
                     this._PosizioneSensore2 = value;
                     this.OnPropertyChanged("PosizioneSensore2");
