@@ -20,7 +20,7 @@ namespace SafeGateConfigurator
         /// </summary>
         private static CultureInfo defaultCulture = new CultureInfo("en-US");
         private static Dictionary<string, CultureInfo> supportedCultures = new Dictionary<string, CultureInfo>();
-        private static Dictionary<string, string> helpProfixMappings = new Dictionary<string, string>();        
+        private static Dictionary<string, string> helpPostfixMappings = new Dictionary<string, string>();        
 
         /// <summary>
         /// Only the UI culture changes here, not CurrentCulture. Saving it makes the next start
@@ -46,15 +46,15 @@ namespace SafeGateConfigurator
             supportedCultures.Add("ja", new CultureInfo("ja-JP"));
             supportedCultures.Add("zh", new CultureInfo("zh-CN"));
 
-            helpProfixMappings.Add("it", "ITA");
-            helpProfixMappings.Add("en", "ENG");
-            helpProfixMappings.Add("fr", "FRA");
-            helpProfixMappings.Add("es", "ESP");
-            helpProfixMappings.Add("de", "DEU");
-            helpProfixMappings.Add("pt", "POR");
-            helpProfixMappings.Add("ru", "RUS");
-            helpProfixMappings.Add("ja", "JPN");
-            helpProfixMappings.Add("zh", "CHI");
+            helpPostfixMappings.Add("it", "ITA");
+            helpPostfixMappings.Add("en", "ENG");
+            helpPostfixMappings.Add("fr", "FRA");
+            helpPostfixMappings.Add("es", "ESP");
+            helpPostfixMappings.Add("de", "DEU");
+            helpPostfixMappings.Add("pt", "POR");
+            helpPostfixMappings.Add("ru", "RUS");
+            helpPostfixMappings.Add("ja", "JPN");
+            helpPostfixMappings.Add("zh", "CHI");
         }
 
         /// <summary>
@@ -62,13 +62,13 @@ namespace SafeGateConfigurator
         /// </summary>
         public static string GetHelpFileCulturePostFix()
         {
-            if (helpProfixMappings.ContainsKey(Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName))
+            if (helpPostfixMappings.ContainsKey(Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName))
             {
-                return helpProfixMappings[Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName];
+                return helpPostfixMappings[Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName];
             }
             else
             {
-                return helpProfixMappings[defaultCulture.TwoLetterISOLanguageName];
+                return helpPostfixMappings[defaultCulture.TwoLetterISOLanguageName];
             }
         }
 

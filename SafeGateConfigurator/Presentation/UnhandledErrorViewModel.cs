@@ -105,10 +105,10 @@ namespace SafeGateConfigurator.Presentation
             get
             {
                 // A missing or unparsable setting counts as false, so the send option is hidden.
-                if (bool.TryParse(My.Resources.CompanyLabels.MailSendVisibile, out bool _tmp) == false)
-                    _tmp = false;
+                if (bool.TryParse(My.Resources.CompanyLabels.MailSendVisibile, out bool visibile) == false)
+                    visibile = false;
 
-                if (_tmp == true)
+                if (visibile == true)
                     return Visibility.Visible;
                 else
                     return Visibility.Hidden;

@@ -46,15 +46,15 @@ namespace SafeGateConfigurator.Validation
                 if (File.Exists(fileName))
                     File.Delete(fileName);
 
-                FileStream XtrFs = new FileStream(fileName, FileMode.CreateNew);
-                BinaryWriter XtrBw = new BinaryWriter(XtrFs);
+                FileStream writeStream = new FileStream(fileName, FileMode.CreateNew);
+                BinaryWriter writer = new BinaryWriter(writeStream);
 
                 // An int is written as 4 little-endian bytes, and ReadInt32 below reads the same 4
                 // bytes back.
-                XtrBw.Write(value);
+                writer.Write(value);
 
-                XtrBw.Close();
-                XtrFs.Close();
+                writer.Close();
+                writeStream.Close();
             }
             catch (Exception ExceptionError)
             {
@@ -70,9 +70,9 @@ namespace SafeGateConfigurator.Validation
             try
             {
                 // The file is closed also when the read fails.
-                using (FileStream SVRFs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
-                using (BinaryReader SVRBr = new BinaryReader(SVRFs))
-                    ret.Valore = SVRBr.ReadInt32(); //Leggi 4 Bytes
+                using (FileStream readStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                using (BinaryReader reader = new BinaryReader(readStream))
+                    ret.Valore = reader.ReadInt32(); //Leggi 4 Bytes
                 // The file is deleted only after a successful read, so it stays on disk if the
                 // read fails.
                 File.Delete(fileName);

@@ -260,8 +260,8 @@ namespace SafeGateConfigurator.ViewModel
             cc = new CCompile(this);
            
 
-            Timer3 = new System.Threading.Timer(Timer3_Tick, null, 0, PeriodoLampeggio);
-            Timer3.Change(Timeout.Infinite, Timeout.Infinite);
+            TimerLampeggio = new System.Threading.Timer(TimerLampeggio_Tick, null, 0, PeriodoLampeggio);
+            TimerLampeggio.Change(Timeout.Infinite, Timeout.Infinite);
 
             ThreadMonitor_NotifyMainWindow = new NotifyMainWindow(ReceiveThreadMonitorMessage);
             m_ThreadList.Add(null);

@@ -388,8 +388,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         {
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             // utilizzo la richiesta come metodo di disconnessione.
-            object tmp = null;
-            OnExecuteEndConnectionCommand(tmp);
+            OnExecuteEndConnectionCommand(null);
             // attendo obbligatorio che il monitor micro sia in standby monitor ( 3s è il tempo scan)
             System.Threading.Thread.Sleep(5000);
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
@@ -495,9 +494,9 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
                     LarghezzaLivelli = 0;
                     return false;
                 }
-                // Timer3 starts the blink toggle immediately, repeating every PeriodoLampeggio. It
-                // is stopped with Change(-1, -1) when the monitor closes.
-                Timer3.Change(0, PeriodoLampeggio);
+                // TimerLampeggio starts the blink toggle immediately, repeating every
+                // PeriodoLampeggio. It is stopped with Timeout.Infinite when the monitor closes.
+                TimerLampeggio.Change(0, PeriodoLampeggio);
                 FillComm = "Orange";
                 // Bit 1 of byte 11 of the connection reply sets barriera_configurata_fili again
                 // here, overriding the value taken from the readback above. The second sensor
@@ -723,7 +722,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
             {
                 // chiudo il monitor
                 _Communication.Timer1.Enabled = false;
-                Timer3.Change(-1, -1);
+                TimerLampeggio.Change(Timeout.Infinite, Timeout.Infinite);
                 ResetLedDisplay();
                 OpacityMonitor = "Black";
 
@@ -764,19 +763,19 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         // Byte 0 gives the frame length L. Byte L-1 carries the four sensor bits and byte L
         // carries the status flags. Beam bytes start at index 3 and there are L-4 of them. For
         // example, with L=10, sensors are in [9], status in [10], and beams in [3]..[8].
-        int i = RispostaMonitor[0] - 1;
-        int j = RispostaMonitor[0];
+        int indiceSensori = RispostaMonitor[0] - 1;
+        int indiceStato = RispostaMonitor[0];
         //verifichiamo gli stati delle sicurezze interne
 
 
         #region Visualizzo Sensori
-        int sensori;
+        int byteRaggi;
 
-        sensori = RispostaMonitor[0] - 4;
+        byteRaggi = RispostaMonitor[0] - 4;
         // j_value goes 1, 2, 4, 8, one bit for each sensor lamp 1 to 4.
         for (int j_value = 1; j_value < 16; j_value <<= 1)
         {
-            if ((RispostaMonitor[i] & j_value) != 0)
+            if ((RispostaMonitor[indiceSensori] & j_value) != 0)
             {
               switch (j_value)
               {
@@ -818,7 +817,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         #region Visualizzo Comunicazione e Muting PArziale
 
         //GESTIONE Rosso Mutti Parziale
-        if ((RispostaMonitor[j] & 0x80) == 0)
+        if ((RispostaMonitor[indiceStato] & 0x80) == 0)
         {
             FillComm = "Orange";
             conta_toggle = 0;
@@ -858,7 +857,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
 
         #region abilitazione gruppo Muting Parziale
 
-        if ((RispostaMonitor[j] & 0x40) == 0)
+        if ((RispostaMonitor[indiceStato] & 0x40) == 0)
         {
             AreaMutingParziale = false;
         }
@@ -872,7 +871,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
 
 
         //GESTIONE Rosso Muting Parziale
-        if ((RispostaMonitor[j] & 0x08) != 0)
+        if ((RispostaMonitor[indiceStato] & 0x08) != 0)
         {
             FillBreakGuard = "LimeGreen";
             FillClear = "#ECE9D8";
@@ -883,7 +882,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         }
         else
         {
-            if ((RispostaMonitor[j] & 0x10) != 0) // > 16
+            if ((RispostaMonitor[indiceStato] & 0x10) != 0) // > 16
             {
                 FillBreakGuard = "LimeGreen";
                 FillClear = "#ECE9D8";
@@ -901,12 +900,12 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
             }
             else
             {
-                if ((RispostaMonitor[j] & 0x20) != 0) // > 32
+                if ((RispostaMonitor[indiceStato] & 0x20) != 0) // > 32
                 {
 
                     // Under 0x20, bit 0x02 clear lights the break lamp red. Bit 0x02 set turns it
                     // off.
-                    if ((RispostaMonitor[j] & 0x02) == 0 )
+                    if ((RispostaMonitor[indiceStato] & 0x02) == 0 )
                     {
                         FillBreakGuard = "Red";
                     }
@@ -935,9 +934,9 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
                     FillOverride = "#ECE9D8";
                     FillMuting = "#ECE9D8";
                     // barriera non in conufsione gestisco solo il rosso verde
-                    if ((RispostaMonitor[j] & 0x01) == 0)// stato barriera rossa
+                    if ((RispostaMonitor[indiceStato] & 0x01) == 0)// stato barriera rossa
                     {
-                        if ((RispostaMonitor[j] & 0x04) == 0)
+                        if ((RispostaMonitor[indiceStato] & 0x04) == 0)
                         {
                             FillClear = "#ECE9D8";
                             FillBreakGuard = "Red";
@@ -990,7 +989,7 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
         // beams from 1. FBO is the first interrupted beam, LBO the last, and NBO the total. NCBO
         // is the longest run of adjacent interrupted beams, and count_fbo is where that run
         // starts.
-        for (int l = 0; l < sensori; l++)
+        for (int l = 0; l < byteRaggi; l++)
         {
             try
             {
@@ -1071,10 +1070,10 @@ public partial class MainViewModel : ViewModelBase, INotifyPropertyChanged
 
     }
 
-    public void Timer3_Tick(object state)
+    public void TimerLampeggio_Tick(object state)
     {
-            // This is called from the Timer3 callback. Each call flips the blink phase that the
-            // lamp logic reads.
+            // This is called from the TimerLampeggio callback. Each call flips the blink phase that
+            // the lamp logic reads.
             ToggleBlinkRequest = !ToggleBlinkRequest;
     }
         /// <summary>

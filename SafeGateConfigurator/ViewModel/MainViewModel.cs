@@ -32,7 +32,7 @@ namespace SafeGateConfigurator.ViewModel
     {
         private CCompile cc;
 
-        private System.Threading.Timer Timer3;
+        private System.Threading.Timer TimerLampeggio;
         /// <summary>
         /// Blink period in milliseconds.
         /// </summary>

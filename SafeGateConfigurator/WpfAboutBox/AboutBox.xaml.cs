@@ -28,8 +28,6 @@ namespace SafeGateConfigurator.WpfAboutBox
             this.ResizeMode = ResizeMode.NoResize;
             this.Title = String.Format(My.Resources.Labels.Informazioni + " {0}", My.Resources.CompanyLabels.InfoProductName);
 
-             String sTitle = My.Resources.CompanyLabels.InfoProductName;
-
             productName.Content = My.Resources.CompanyLabels.InfoProductName;
             // Drops the first six characters of the version string, so a value shorter than six
             // characters throws here.
@@ -40,12 +38,10 @@ namespace SafeGateConfigurator.WpfAboutBox
 
             AssemblyInfo();
 
-            Uri oUri = new Uri(My.Resources.CompanyLabels.WebAzienda);
-            hyperlink.NavigateUri = oUri;
+            hyperlink.NavigateUri = new Uri(My.Resources.CompanyLabels.WebAzienda);
             LinkText.Text = "Web Site";
 
-            Uri oMailUri = new Uri("mailto:" + My.Resources.CompanyLabels.SupportAzienda + "?subject=" + My.Resources.CompanyLabels.OggettoMail);
-            EmailLink.NavigateUri = oMailUri;
+            EmailLink.NavigateUri = new Uri("mailto:" + My.Resources.CompanyLabels.SupportAzienda + "?subject=" + My.Resources.CompanyLabels.OggettoMail);
             // The mail link always gets its URI, but its text is set only when a support address
             // exists, so with an empty address the link shows no text.
             if (My.Resources.CompanyLabels.SupportAzienda != "")
@@ -55,8 +51,8 @@ namespace SafeGateConfigurator.WpfAboutBox
         private void AssemblyInfo()
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
-            var find = assembly.GetReferencedAssemblies().OrderBy(word => word.Name);
-            foreach (var item in find)
+            var referencedAssemblies = assembly.GetReferencedAssemblies().OrderBy(reference => reference.Name);
+            foreach (var item in referencedAssemblies)
             {
                 // One line per referenced assembly, sorted by name, each ended with CRLF.
                 description.Text += item.Name + ", Version: " + item.Version.ToString() + "\r\n";

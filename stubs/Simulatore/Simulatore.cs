@@ -1,6 +1,6 @@
 /*
  * STAND-IN for the light curtain, a device this machine does not have. It answers as the device
- * side of ../shared/PROTOCOL.md, from its own state: a model set by options, passwords, the open
+ * side of the link, from its own state: a model set by options, passwords, the open
  * session, the stored image, the load and error histories, and a monitor scene in which an object
  * two beams wide crosses the curtain. Run it on a serial port (Simulatore.exe <port> [options]),
  * or in-process on any stream with Barriera.Esegui, as the tests do.
