@@ -65,7 +65,8 @@ namespace SafeGateConfigurator
                 FileOpenCore(e.Filepath);
             };
 
-            // Closing by any route asks for confirmation and may be cancelled; see MainWindow_Closing.
+            // Closing by any route asks for confirmation and may be cancelled; see
+            // MainWindow_Closing.
             Closing += MainWindow_Closing;
             this.linesItemsControl.ItemsSource = _simpleLineEditor.Data;
             this.levelItemsControl.ItemsSource = _simpleLevelEditor.Data;            
